@@ -1,0 +1,16 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using Peldador.ImageProcessing;
+
+namespace Peldador.TransApplet70.ImagePreProcessing70
+{
+internal class ImagePreProcessingLayerLow : ImagePreProcessingData
+{
+protected Bitmap bPreProcessingImg = null;
+protected bool preProcessingStatus = false;
+
+public ImagePreProcessingLayerLow(ImagePreProcessing70 a1)
+ : base(a1)
+{}
+}
+}
