@@ -111,11 +111,11 @@ namespace Peldador.TransApplet70.ImageList70
 				if(getStatus())
 				{
 					searchDirPointer=0;
-					String tmp=seachDirList[searchDirPointer];
 					if(searchDirPointer>=seachDirList.Length)
 					{
-						searchDirPointer=0;
+						return "Please Specify The search Directory!";
 					}
+					String tmp=seachDirList[searchDirPointer];
 					return tmp;
 				}
 				else

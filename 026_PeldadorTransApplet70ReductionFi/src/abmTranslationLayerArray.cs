@@ -41,6 +41,7 @@ namespace Peldador.TransApplet70.ReductionFilter70
             {
                 abmtrl.setReductionStatus(false);
                 abmtrl.setText("Reduction Filter: Image to arrays fails!\n");
+                return;
             }
 
             abmtrl.setReductionStatus(true);
@@ -125,14 +126,14 @@ namespace Peldador.TransApplet70.ReductionFilter70
                         {
                             for (int l2 = 0; l2 < i; l2++)
                             {
-                                total += pixels[(m * i + l1) * w + n * i + l2];
+                                total += (pixels[(m * i + l1) * w + n * i + l2] >> 16) & 0xff;
                                 int pixel = pixels[(m * i + l1) * w + n * i + l2];
                                 int r = (pixel >> 16) & 0xff;
                                 if (r != 255)
                                     count++;
                             }
                         }
-                        total = total / (i * i);
+                        total = total / (i * i) * 0x010101;
                         if (abmtrl.iB_reductionCount == 0)
                         {
                             handleSinglePixel(x + n, y + m, total);
@@ -281,14 +282,14 @@ namespace Peldador.TransApplet70.ReductionFilter70
                         {
                             for (int l2 = 0; l2 < (int)scaling_factor; l2++)
                             {
-                                total += pixels[((int)(m * scaling_factor) + l1) * w + (int)(n * scaling_factor) + l2];
+                                total += (pixels[((int)(m * scaling_factor) + l1) * w + (int)(n * scaling_factor) + l2] >> 16) & 0xff;
                                 int pixel = pixels[((int)(m * scaling_factor) + l1) * w + (int)(n * scaling_factor) + l2];
                                 int r = (pixel >> 16) & 0xff;
                                 if (r != 255)
                                     count++;
                             }
                         }
-                        total = total / ((int)scaling_factor * (int)scaling_factor);
+                        total = total / ((int)scaling_factor * (int)scaling_factor) * 0x010101;
                         if (abmtrl.iB_reductionCount == 0)
                         {
                             handleSinglePixel(x + n, y + m, total);
@@ -454,7 +455,7 @@ namespace Peldador.TransApplet70.ReductionFilter70
                         {
                             for (int l2 = 0; l2 < i; l2++)
                             {
-                                total += pixels[(m * i + l1) * w + n * i + l2];
+                                total += (pixels[(m * i + l1) * w + n * i + l2] >> 16) & 0xff;
 
                                 int pixel = pixels[(m * i + l1) * w + n * i + l2];
                                 int r = (pixel >> 16) & 0xff;
@@ -462,7 +463,7 @@ namespace Peldador.TransApplet70.ReductionFilter70
                                     count++;
                             }
                         }
-                        total = total / (i * i);
+                        total = total / (i * i) * 0x010101;
                         if (abmtrl.iB_reductionCount == 0)
                         {
                             handleSinglePixel(x + n, y + m, total);

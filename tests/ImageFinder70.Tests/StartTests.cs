@@ -1,0 +1,91 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+using Peldador.PolyApplet70;
+using Peldador.TransApplet70.Helper70;
+using Peldador.TransApplet70.ImageList70;
+using Peldador.TransApplet70.ReductionFilter70;
+
+namespace ImageFinder70.Tests
+{
+    public class StartTests
+    {
+        internal static Bitmap Draw(int w, int h, Rectangle dark)
+        {
+            Bitmap b = new Bitmap(w, h, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.Clear(Color.White);
+                g.FillRectangle(Brushes.Black, dark);
+            }
+            return b;
+        }
+
+        [Fact]
+        public void ReductionFilterReducesADrawnImage()
+        {
+            ReductionFilter70 rd = new ReductionFilter70();
+            rd.setImage(Draw(200, 200, new Rectangle(0, 0, 100, 200)));
+            int[] a = rd.getArray();
+            int w = rd.getArrayWidth(), h = rd.getArrayHeight();
+            Assert.Equal(100, w);
+            Assert.Equal(100, h);
+            Assert.Equal(w * h, a.Length);
+            // the dark left half is set (255 - grey), the white right half is empty (48)
+            Assert.Equal(255, a[10 * w + 10]);
+            Assert.Equal(48, a[10 * w + 90]);
+            int[] x = rd.getArrayX();
+            Assert.True(x[10] > x[90]);
+        }
+
+        [Fact]
+        public void ReductionFilterAveragesGreyNotPackedPixels()
+        {
+            // a 1-pixel checkerboard averages to mid grey, not to "empty"
+            Bitmap b = new Bitmap(200, 200, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            for (int y = 0; y < 200; y++)
+                for (int x = 0; x < 200; x++)
+                    b.SetPixel(x, y, (x + y) % 2 == 0 ? Color.Black : Color.White);
+            ReductionFilter70 rd = new ReductionFilter70();
+            rd.setImage(b);
+            int[] a = rd.getArray();
+            Assert.InRange(a[50 * rd.getArrayWidth() + 50], 120, 135);
+        }
+
+        [Fact]
+        public void PolyAppletTrainsOnAPattern()
+        {
+            GlobalData gd = new GlobalData();
+            gd.N = gd.neuralW * gd.neuralH;
+            polyAppletTrain70 t = new polyAppletTrain70(new Helper70(new RichTextBox()), gd);
+            char[] p = new char[gd.N];
+            for (int i = 0; i < gd.N; i++) p[i] = (i % 100 < 50 && i / 100 < 50) ? '1' : '0';
+            Assert.False(t.isTrained());
+            Assert.True(t.train(p));
+            Assert.True(t.isTrained());
+        }
+
+        [Fact]
+        public void ImageListCursorWraps()
+        {
+            ImageList70 l = new ImageList70();
+            l.setList(new string[] { "a", "b", "c" });
+            Assert.Equal("a", l.getFirst());
+            Assert.Equal("c", l.getPrevious());
+            Assert.Equal("a", l.getNext());
+            Assert.Equal("b", l.getNext());
+            l.setList(new string[0]);
+            Assert.Equal("Please Specify The search Directory!", l.getFirst());
+        }
+
+        [Fact]
+        public void WindowSwitchesSmallAndLarge()
+        {
+            Form1 f = new Form1();
+            f.sl.large();
+            Assert.Equal(new Size(840, 600), f.Size);
+            f.sl.small();
+            Assert.Equal(new Size(649, 509), f.Size);
+        }
+    }
+}
