@@ -42,6 +42,7 @@ namespace ImageFinder70
         {
             Button b = new Button();
             b.Text = text;
+            b.Font = new Font(b.Font.FontFamily, 7F); // fits the 20-pixel buttons SmallLarge lays out
             parent.Controls.Add(b);
             return b;
         }
@@ -78,7 +79,7 @@ namespace ImageFinder70
             label2 = new Label(); label2.Text = "Source";
             label3 = new Label(); label3.Text = "Results";
             label4 = new Label(); label4.Text = "Tracking";
-            label5 = new Label(); label5.Text = "x y w h";
+            label5 = new Label(); label5.Text = "Seg";
             pictureBox1.SizeMode = pictureBox2.SizeMode = PictureBoxSizeMode.Zoom;
             pictureBox1.BorderStyle = pictureBox2.BorderStyle = BorderStyle.FixedSingle;
             panel1.BorderStyle = BorderStyle.FixedSingle;

@@ -11,7 +11,6 @@ namespace ImageFinder70
         [STAThread]
         static void Main()
         {
-            Application.EnableVisualStyles();
             Application.Run(new Form1());
         }
     }
