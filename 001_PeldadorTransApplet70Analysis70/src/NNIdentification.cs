@@ -466,7 +466,7 @@ namespace Peldador.TransApplet70.Analysis70
         {
             string[] currentList;
             var b = true;
-            for (int i = 0; i < N - 1; i++)
+            for (int i = 0; i < N; i++)
             {
                 currentList = getBlock(i);
                 if (canPrint)
@@ -505,7 +505,7 @@ namespace Peldador.TransApplet70.Analysis70
         // tool
         string getFileName(string currentFullName)
         {
-            int n = currentFullName.LastIndexOf("\\");
+            int n = currentFullName.LastIndexOf(Path.DirectorySeparatorChar);
             return currentFullName.Substring(n + 1);
         }
         private void appendText(string s) { analysis.appendText(s); }

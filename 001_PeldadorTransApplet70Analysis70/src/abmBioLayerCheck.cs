@@ -123,7 +123,7 @@ namespace Peldador.TransApplet70.Analysis70
                     }
                     else
                     {
-                        lines[k] = new string(sline, 0, i - 1);
+                        lines[k] = new string(sline, 0, (i > 0 && sline[i - 1] == '\r') ? i - 1 : i);
                         k++;
                         i = 0;
                     }
@@ -544,7 +544,7 @@ namespace Peldador.TransApplet70.Analysis70
         }
         private string getFileName(string currentFullName)
         {
-            int i = currentFullName.LastIndexOf("\\");
+            int i = currentFullName.LastIndexOf(Path.DirectorySeparatorChar);
             return currentFullName.Substring(i + 1);
         }
 

@@ -115,7 +115,7 @@ namespace Peldador.TransApplet70.Analysis70
 					}
 					else
 					{
-						lines[k] = new String(tempChar,0,i-1);
+						lines[k] = new String(tempChar,0,(i > 0 && tempChar[i-1] == '\r') ? i-1 : i);
 						k++;
 						i = 0;
 					}
@@ -543,7 +543,7 @@ namespace Peldador.TransApplet70.Analysis70
 		{
 			for (int i = 0; i < matchListIndex; i++)
 			{
-				if (matchedList[i,0].Equals(s1) && matchedList[i,1].Equals(s2))
+				if (match(matchedList[i,0], s1) && match(matchedList[i,1], s2))
 				{
 					return true;
 				}
@@ -606,7 +606,7 @@ namespace Peldador.TransApplet70.Analysis70
 		}
 		private string getFileName(string currentFullName)
 		{
-			int j = currentFullName.LastIndexOf(@"\");
+			int j = currentFullName.LastIndexOf(Path.DirectorySeparatorChar);
 			return currentFullName.Substring(j+1);
 		}
 		private void appendText(string s)

@@ -143,7 +143,7 @@ namespace Peldador.TransApplet70.Analysis70
                     }
                     else
                     {
-                        lines[k] = new string(sline, 0, i - 1);
+                        lines[k] = new string(sline, 0, (i > 0 && sline[i - 1] == '\r') ? i - 1 : i);
                         k++;
                         i = 0;
                     }
@@ -507,8 +507,6 @@ namespace Peldador.TransApplet70.Analysis70
                     appendText("expecting a score, not " + num1 + "!\n");
                     return false;
                 }
-                if (i == 1)
-                    min = maxScoreInNonmatch;
                 nextName = getFileName(currentName);
                 for (j = 0; j < currentList.Length; ++j)
                 {
@@ -636,7 +634,7 @@ namespace Peldador.TransApplet70.Analysis70
         {
             for (int i = 0; i < matchListIndex; ++i)
             {
-                if ( matchedList[i, 0].Equals(s1) && matchedList[i, 1].Equals(s2))
+                if ( match(matchedList[i, 0], s1) && match(matchedList[i, 1], s2))
                     return true;
             }
             return false;
@@ -697,7 +695,7 @@ namespace Peldador.TransApplet70.Analysis70
         }
         private string getFileName(string currentFullName)
         {
-            int i = currentFullName.LastIndexOf("\\");
+            int i = currentFullName.LastIndexOf(Path.DirectorySeparatorChar);
             return currentFullName.Substring(i + 1);
         }
 

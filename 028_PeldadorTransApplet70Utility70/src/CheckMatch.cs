@@ -34,8 +34,8 @@ public class CheckMatch
  
 
         path = path1;
-        if (!path.EndsWith("\\")) {
-            path += @"\";
+        if (!path.EndsWith(Path.DirectorySeparatorChar.ToString())) {
+            path += Path.DirectorySeparatorChar;
         }
 
         matchDotTextFile = fileName1;

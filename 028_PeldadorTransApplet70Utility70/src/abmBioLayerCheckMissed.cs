@@ -122,7 +122,7 @@ namespace Peldador.TransApplet70.Utility70
 				{
 					if (sbFile[j]=='\n')
 					{
-						lines[k]=new string(sChar,0,i-1);
+						lines[k]=new string(sChar,0,(i>0 && sChar[i-1]=='\r') ? i-1 : i);
 						k++;
 						i=0;
 					}
@@ -496,8 +496,6 @@ namespace Peldador.TransApplet70.Utility70
 					appendText("expecting a score, not "+sTemp+"!\n");
 					return false;
 				}
-				if (ii==1)
-					maxThreshold=currentThreshold;
 				sTmpCurrent=getFileName(currentItem);
 				for (j=0;j<currentList.Length;j++)
 				{
@@ -623,7 +621,7 @@ namespace Peldador.TransApplet70.Utility70
 		{
 			for (int ii=0;ii<matchListIndex;ii++)
 			{
-				if (matchedList[ii,0].Equals(s1) && matchedList[ii,1].Equals(s2))
+				if (match(matchedList[ii,0],s1) && match(matchedList[ii,1],s2))
 					return true;
 			}
 			return false;
@@ -693,7 +691,7 @@ namespace Peldador.TransApplet70.Utility70
 
 		private string getFileName(string currentFullName)
 		{
-			int m=currentFullName.LastIndexOf("\\");
+			int m=currentFullName.LastIndexOf(Path.DirectorySeparatorChar);
 			return currentFullName.Substring(m+1);
 		}
 

@@ -6,6 +6,9 @@ using Peldador.TransApplet70.Helper70;
 using Peldador.TransApplet70.ImageList70;
 using Peldador.TransApplet70.ReductionFilter70;
 
+// libgdiplus is not safe for parallel use: the test classes run one after another
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ImageFinder70.Tests
 {
     public class StartTests
