@@ -134,7 +134,7 @@ namespace Peldador.TransApplet70.TrackingAuto70
 			a.ott70.addCenter_y("" + y[0]);
 			a.ott70.addArea("" + area[0]);
 			a.ott70.addLength("" + perimeter[0]);
-			System.Drawing.Bitmap fulltempimage=new System.Drawing.Bitmap(localDir+localFileName);
+			System.Drawing.Bitmap fulltempimage=new System.Drawing.Bitmap(System.IO.Path.Combine(localDir, localFileName));
 			a.ott70.addWidth("" + fulltempimage.Width);
 			a.ott70.addHeight("" + fulltempimage.Height);
 			
@@ -213,7 +213,7 @@ namespace Peldador.TransApplet70.TrackingAuto70
 		{
 			if(!System.IO.File.Exists(s))return "";
 			System.IO.FileInfo file=new System.IO.FileInfo(s);
-			return file.DirectoryName+"\\";
+			return file.DirectoryName+System.IO.Path.DirectorySeparatorChar;
 		}
 
 		///<summary>

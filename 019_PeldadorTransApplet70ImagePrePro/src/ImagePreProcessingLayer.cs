@@ -443,7 +443,7 @@ namespace Peldador.TransApplet70.ImagePreProcessing70
 				
 				if (bInput.PixelFormat != PixelFormat.Format24bppRgb)
 				{
-					bOutput = get24BitsImage(bInput);
+					bOutput = get24BitsImageColor(bInput);
 				} else
 				{
 					bOutput = bInput;

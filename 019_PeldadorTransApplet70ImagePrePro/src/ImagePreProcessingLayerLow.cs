@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
-using Peldador.ImageProcessing;
+using Peldador.TransApplet70.ImageProcessing70;
 
 namespace Peldador.TransApplet70.ImagePreProcessing70
 {

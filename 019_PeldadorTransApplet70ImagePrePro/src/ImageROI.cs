@@ -122,13 +122,13 @@ namespace Peldador.TransApplet70.ImagePreProcessing70
                 {
                     y = 0;
                 }
-                if (x + w > myBitmap.Width - 1)
+                if (x + w > myBitmap.Width)
                 {
-                    w = myBitmap.Width - 1 - x;
+                    w = myBitmap.Width - x;
                 }
-                if (y + h > myBitmap.Height - 1)
+                if (y + h > myBitmap.Height)
                 {
-                    h = myBitmap.Height - 1 - y;
+                    h = myBitmap.Height - y;
                 }
 
                 outputBitmap = new Bitmap(w, h, PixelFormat.Format24bppRgb);  // A321
@@ -391,13 +391,13 @@ namespace Peldador.TransApplet70.ImagePreProcessing70
             {
                 y = 0;
             }
-            if (x + w > imageW - 1)
+            if (x + w > imageW)
             {
-                w = imageW - 1 - x;
+                w = imageW - x;
             }
-            if (y + h > imageH - 1)
+            if (y + h > imageH)
             {
-                h = imageH - 1 - y;
+                h = imageH - y;
             }
 
             return true;

@@ -113,13 +113,13 @@ namespace Peldador.TransApplet70.ImagePreProcessing70
             if (xROIPercent < 0) { xROIPercent = 0; }
             if (yROIPercent < 0) { yROIPercent = 0; }
 
-            if (xROIPercent + wROIPercent > W - 1)
+            if (xROIPercent + wROIPercent > W)
             {
-                wROIPercent = W - 1 - xROIPercent;
+                wROIPercent = W - xROIPercent;
             }
-            if (yROIPercent + hROIPercent > H - 1)
+            if (yROIPercent + hROIPercent > H)
             {
-                hROIPercent = H - 1 - yROIPercent;
+                hROIPercent = H - yROIPercent;
             }
 
             // A321
