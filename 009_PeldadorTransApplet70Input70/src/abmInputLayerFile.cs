@@ -21,7 +21,7 @@ namespace Peldador.TransApplet70.Input70
       f.abmil.setFileInputNameStatus(true);
       f.abmil.setFileInputPointer(0);
 
-      string sKeySegment=sKeySegment1.Trim();
+      string sKeySegment=(sKeySegment1==null)?null:sKeySegment1.Trim();
       step2(sKeySegment);
       if(!f.abmil.getFileInputNameStatus()) return;
 
@@ -79,6 +79,7 @@ namespace Peldador.TransApplet70.Input70
       if(sKeySegment1==null) {
         f.abmil.setFileInputNameStatus(false);
         f.f.setText("Selected input file does not exist!\n");
+        return;
       }
 
       if(sKeySegment1.CompareTo("")==0 || 
@@ -100,9 +101,9 @@ namespace Peldador.TransApplet70.Input70
 
       string s=sTmp.Substring(0,2);
       string s1=sTmp.Substring(2,sTmp.Length-2);
-      if(s.CompareTo(".\\")==0) {
+      if(s.CompareTo(".\\")==0 || s.CompareTo("."+Path.DirectorySeparatorChar)==0) {
         string pDir=System.IO.Directory.GetCurrentDirectory();
-        return(pDir+"\\"+s1);
+        return(Path.Combine(pDir,s1));
       } else {
         return sKeySegment1; 
       }

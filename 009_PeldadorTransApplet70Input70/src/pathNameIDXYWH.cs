@@ -34,10 +34,10 @@ namespace Peldador.TransApplet70.Input70
       string s2=line;
       if(s2.Length>2) {
         string s1=s2.Substring(0,2);
-        if(s1.CompareTo(".\\")==0) {
+        if(s1.CompareTo(".\\")==0 || s1.CompareTo("."+Path.DirectorySeparatorChar)==0) {
           string d=System.IO.Directory.GetCurrentDirectory();
           string s3=s2.Substring(2,s2.Length-2);
-          line=d+"\\"+s3;
+          line=Path.Combine(d,s3);
         }
       }
       bool flag=process();
@@ -118,7 +118,7 @@ namespace Peldador.TransApplet70.Input70
       if(!fileExist) return noFile;
 
       System.IO.FileInfo fi=new FileInfo(s);
-      return(fi.DirectoryName+"\\");
+      return(fi.DirectoryName+Path.DirectorySeparatorChar);
     }
 
     string getFileName(string s) 

@@ -76,7 +76,7 @@ namespace Peldador.TransApplet70.Input70
       if(!fileExist) return noFile;
 
       System.IO.FileInfo fi=new FileInfo(s);
-      return(fi.DirectoryName+"\\");
+      return(fi.DirectoryName+Path.DirectorySeparatorChar);
     }
 
     protected string getFileName(string s) 

@@ -112,7 +112,7 @@ namespace Peldador.TransApplet70.Helper70
 		{
 			if(File.Exists(s)==false) return  "";
 			FileInfo fi = new FileInfo(s);
-			return fi.DirectoryName+"\\";
+			return fi.DirectoryName+Path.DirectorySeparatorChar;
 		}
 		internal string getFileName(string s)
 		{
