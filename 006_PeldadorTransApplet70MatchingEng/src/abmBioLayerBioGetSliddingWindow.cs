@@ -103,7 +103,7 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
         internal void init()
         {
             N = y.getN();
-            M = y.get(1).getM();
+            M = y.get(0).getM();
             N1 = y1.getN();
             tempList = new string[N1];
             bound = new int[M];
@@ -295,7 +295,7 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
         {
             int i1, i2, type;
             bool ok = true;
-            for (int i = 0; i < M - 2 && ok != false; i++)
+            for (int i = 0; i < M && ok != false; i++)
             {
                 type = bound_type[i];
                 if (type != 3)
@@ -308,7 +308,7 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
             if (!ok)
                 return false;
             int j1, j2;
-            for (int i = 0; i < M - 2 && ok != false; i++)
+            for (int i = 0; i < M - 1 && ok != false; i++)
             {
                 type = bound_type[i];
                 if (type == 3) // 3 is special type for rotation map

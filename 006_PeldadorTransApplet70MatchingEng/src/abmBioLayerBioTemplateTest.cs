@@ -694,7 +694,7 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
 			sb = new StringBuilder();
 			sFileName = fn;
 			bool ok = getSWCompare();
-			appendText(sb.ToString());
+			msg.appendText(sb.ToString());
 			return ok;
 		}
 		public abmBioLayerBioTemplateArray getArray()

@@ -312,7 +312,7 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
 			
 			try
 			{
-				for (k = 0; (k < M - 2) && (k < len_bound_type) && flag == true; k++)
+				for (k = 0; (k < M) && (k < len_bound_type) && flag == true; k++)
 				{
 					thres = bound_type[k];
 					if (thres != 3)
@@ -335,7 +335,7 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
 				}
 				
 				// Two dimensions window at k and k+1
-				for (k = 0; (k < M - 2) && flag == true; k++)
+				for (k = 0; (k < M - 1) && flag == true; k++)
 				{
 					thres = bound_type[k];
 					if (thres == 3)
@@ -399,7 +399,7 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
 			
 			if(canPrint)appendText("max = "+getMax()+"  min = "+getMin()+"\n");
 			
-			for (int k = 1; k <= Nrow - 2; k++)
+			for (int k = 1; k <= Nrow - 1; k++)
 			{
 				if(canPrint)
 				{
@@ -452,7 +452,7 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
 			
 			if(canPrint)appendText("max = "+getMax()+"  min = "+getMin()+"\n");
 			
-			for (int k = 1; k <= Nrow - 2; k++)
+			for (int k = 1; k <= Nrow - 1; k++)
 			{
 				if(canPrint)
 				{

@@ -50,12 +50,9 @@ namespace Peldador.TransApplet70.ImageLibrary70
         public void setRichTextBox(RichTextBox display1)
 		{
 			display = null;
-			msg = null;
-			imgLibLayer = null;
 			System.GC.Collect();
 			display = display1;
-			msg = new MessageWindow(display);
-			imgLibLayer = new ImageLibraryLayer(msg);
+			imgLibLayer.setRichTextBox(display);
         }
         /// <summary>
         /// Return a string for library ID.

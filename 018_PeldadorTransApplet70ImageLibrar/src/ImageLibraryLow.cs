@@ -102,7 +102,7 @@ namespace Peldador.TransApplet70.ImageLibrary70
 		}
 		//********************* new methods Begins ************
 
-		internal string softwareDir=Application.StartupPath+"\\";
+		internal string softwareDir=Application.StartupPath+Path.DirectorySeparatorChar;
 		/* where is the software directory */
 
 		internal bool isVersion2007=true;
@@ -827,7 +827,7 @@ namespace Peldador.TransApplet70.ImageLibrary70
 	/**
 	* software directory
 	*/
-	internal String softwareDir=Application.StartupPath+"\\";
+	internal String softwareDir=Application.StartupPath+Path.DirectorySeparatorChar;
 
 	//  we need an object for fast parsing
 	private StringToSignature sts;
@@ -878,7 +878,6 @@ namespace Peldador.TransApplet70.ImageLibrary70
 		
 		if(N==0)
 		{
-			N=1;
 			isTrue=step4_close();
 			return true;
 		}
@@ -979,10 +978,10 @@ namespace Peldador.TransApplet70.ImageLibrary70
 			//				load the header
 			N=int.Parse(input.ReadLine().Trim());
 			M=int.Parse(input.ReadLine().Trim())-7;
+			y=new SignatureList(M);
 			if(N==0)
 				return true;
 			x=new abmBioLayerBioTemplate(M);
-			y=new SignatureList(M);
 
 			// we need an object for fast parsing
 			sts = new StringToSignature(M);

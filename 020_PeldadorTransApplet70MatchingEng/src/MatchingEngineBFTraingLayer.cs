@@ -77,6 +77,7 @@ namespace Peldador.TransApplet70.MatchingEngineTrainingBF70 {
                     else {
                         abmbilsw_Scaled.relativeRadius[i] = abmbilsw.relativeRadius[i];
                     }
+                    abmbilsw_Scaled.type[i] = abmbilsw.type[i];
                 }
                 if (canPrint) {
                     appendText("\n");
@@ -91,7 +92,7 @@ namespace Peldador.TransApplet70.MatchingEngineTrainingBF70 {
                 }
                 if (canPrint) {
                     for (int i = 0; i < count; i++) {
-                        appendText(" " + abmbilsw_Scaled.type[i]);
+                        appendText(" " + abmbilsw.type[i]);
                     }
                 }
                 if (canPrint) {
@@ -238,7 +239,7 @@ namespace Peldador.TransApplet70.MatchingEngineTrainingBF70 {
         }
         private void init() {
             N = y.getN();
-            M = y.get(1).getM();
+            M = y.get(0).getM();
             N1 = y1.getN();
             tempList = new string[N1];
             bound = new int[M];
@@ -434,7 +435,7 @@ namespace Peldador.TransApplet70.MatchingEngineTrainingBF70 {
             int t, i1, i2;
 			bool r = true;
 			int k, j1, j2;
-            for (k = 0; k < M - 2 && r != false; k++) {
+            for (k = 0; k < M && r != false; k++) {
 				t = bound_type[k];
 				if (t != 3) {
                     i1 = c1.get(k);
@@ -445,7 +446,7 @@ namespace Peldador.TransApplet70.MatchingEngineTrainingBF70 {
 			if (!r) {
 				return false;
 			}
-			for (k = 0; k < M - 2 && r != false; k++) {
+			for (k = 0; k < M - 1 && r != false; k++) {
 				t = bound_type[k];
 				if (t == 3) {
                     i1 = c1.get(k);

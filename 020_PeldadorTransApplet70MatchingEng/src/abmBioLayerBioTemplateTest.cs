@@ -401,7 +401,7 @@ namespace Peldador.TransApplet70.MatchingEngineTrainingBF70
             int i, type;
             bool b = true;
 
-            for (i = 0; i < (M - 2) && (b != false); i++)
+            for (i = 0; i < M && (b != false); i++)
             {
                 type = bound_type[i];
                 if (type == 3) continue;
@@ -413,7 +413,7 @@ namespace Peldador.TransApplet70.MatchingEngineTrainingBF70
             if (b == false)
                 return false;
 
-            for (i = 0; i < (M - 2) && (b != false); i++)
+            for (i = 0; i < (M - 1) && (b != false); i++)
             {
                 type = bound_type[i];
                 if (type == 3)
@@ -742,7 +742,7 @@ namespace Peldador.TransApplet70.MatchingEngineTrainingBF70
             bool b = getSWCompare();
             if (!b)
                 return false;
-            appendText(sb.ToString());
+            msg.appendText(sb.ToString());
 
             return true;
         }

@@ -1,0 +1,56 @@
+using System;
+using System.Drawing;
+using System.IO;
+
+namespace Peldador.TransApplet70.ImagePacket70
+{
+	///<summary>
+	///The data the filters share for one image:
+	///the original image, the preprocessed / processed images,
+	///where it comes from, the normalization arrays of the reduction filter
+	///and the color signatures.
+	///</summary>
+	public class ImagePacket70
+	{
+		//images
+		public Bitmap imageOriginal;
+		public Bitmap imageProcessedBW1;
+		public Bitmap imageProcessedBW2;
+		public Bitmap imageProcessedColor1;
+		public Bitmap imageProcessedColor2;
+
+		//image source
+		public string absolutePath;
+		public string path;
+		public string name;
+
+		//normalization (ReductionFilter70)
+		public int[] normalization;
+		public int[] normalizationX;
+		public int[] normalizationY;
+		public int normalizationW;
+		public int normalizationH;
+		public int normalizationS;
+
+		//color signatures
+		public int[] signatureColor1;
+		public int[] signatureColor2;
+
+		public ImagePacket70()
+		{
+		}
+
+		public string getDirectory(string s)
+		{
+			if(File.Exists(s)==false) return "";
+			FileInfo fi=new FileInfo(s);
+			return fi.DirectoryName+Path.DirectorySeparatorChar;
+		}
+		public string getFileName(string s)
+		{
+			if(File.Exists(s)==false) return "";
+			FileInfo fi=new FileInfo(s);
+			return fi.Name;
+		}
+	}
+}
