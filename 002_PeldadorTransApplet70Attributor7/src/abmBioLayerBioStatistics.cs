@@ -1,5 +1,5 @@
 using System.Drawing;
-using ImagePacket70;
+using Peldador.TransApplet70.ImagePacket70;
 
 namespace Peldador.TransApplet70.Attributor70
 {

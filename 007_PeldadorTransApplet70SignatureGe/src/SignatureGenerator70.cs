@@ -590,7 +590,7 @@ namespace Peldador.TransApplet70.SignatureGenerator70 {
         /// <returns>false when failure</returns>
         public bool setSignatureFilter(int x) {
             imgSigLayer.setBioFilter(x);
-            imgSigLayer.attibuttes.setSignatureFilter(x);
+            imgSigLayer.attibuttes.setSignatureFilter(imgSigLayer.getBioFilterID());
             return true;
         }
 
@@ -1239,6 +1239,8 @@ namespace Peldador.TransApplet70.SignatureGenerator70 {
                     appendText("Image preprocessing fails!\n");
                     return false;
                 }
+                //step3 processes BW1 in place: keep the caller's image (and the color image) unchanged
+                if (layer.generator.imgpk.imageProcessedBW1 == layer.generator.imgpk.imageOriginal) layer.generator.imgpk.imageProcessedBW1 = layer.generator.imgpk.imageOriginal.Clone(new Rectangle(0, 0, bImg.Width, bImg.Height), PixelFormat.Format24bppRgb);
 
                 layer.generator.imgpk.imageProcessedColor1 = layer.generator.imgpp.getPreProcessingImageColor(layer.generator.imgpk.imageOriginal);
                 if (layer.generator.imgpk.imageProcessedColor1 == null) {
