@@ -18,9 +18,9 @@ namespace Peldador.TransApplet70.ColorClassification70
     {
       msg = new MessageWindow(dis);
       imgca = new ImageColorAttributes(this);   
-      imgpp = new ImagePreProcessing70(dis);
-      init_imgpp = new ImagePreProcessing70(dis);
-      rd70 = new ReductionFilter70();
+      imgpp = new ImagePreProcessing70.ImagePreProcessing70(dis);
+      init_imgpp = new ImagePreProcessing70.ImagePreProcessing70(dis);
+      rd70 = new ReductionFilter70.ReductionFilter70();
     }
 
     //##########################################*exposed functions
@@ -31,9 +31,9 @@ namespace Peldador.TransApplet70.ColorClassification70
       RichTextBox dis = new RichTextBox();
       msg = new MessageWindow(dis);
       imgca = new ImageColorAttributes(this);   
-      imgpp = new ImagePreProcessing70(dis);
-      init_imgpp = new ImagePreProcessing70(dis);
-      rd70 = new ReductionFilter70();
+      imgpp = new ImagePreProcessing70.ImagePreProcessing70(dis);
+      init_imgpp = new ImagePreProcessing70.ImagePreProcessing70(dis);
+      rd70 = new ReductionFilter70.ReductionFilter70();
     }
     /// <summary>
     /// Using memory image

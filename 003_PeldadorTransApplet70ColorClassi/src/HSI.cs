@@ -83,7 +83,7 @@ namespace Peldador.TransApplet70.ColorClassification70
 				
 				if (Hue < 0)
 				{
-					Hue = 60.0 * ((float) b - (float) r) / d + 120.0;
+					Hue = Hue + 360.0;
 				}
 			}
 			else
