@@ -125,6 +125,12 @@ namespace Peldador.TransApplet70.UnsupervisedFilter70
 			if (a.canPrint)
 				appendText("findMatch11 (Bitmap left, Bitmap right)");
 
+			return findMatch11(left, right, "NA", "NA", "NA");
+		}
+
+		private Results_1N.Results_1N findMatch11 (Bitmap left, Bitmap right,
+			string localDir, string localFileName, string ID)
+		{
 			if (left == null || right == null)
 			{
 				appendText("Invalid input image paths!\n");
@@ -142,6 +148,10 @@ namespace Peldador.TransApplet70.UnsupervisedFilter70
 				appendText("Invalid input image paths!\n");
 				return new Results_1N.Results_1N();
 			}
+
+			sig2.setID(ID);
+			sig2.setImagePath(localDir);
+			sig2.setImageName(localFileName);
 
 			return findMatch11(sig1, sig2);
 		}
@@ -170,7 +180,7 @@ namespace Peldador.TransApplet70.UnsupervisedFilter70
 			string fileName = basic.getFileName(path2);
 			string ID = basic.getIDFromFileName(fileName);		
 
-			return findMatch11(bm1, bm2);
+			return findMatch11(bm1, bm2, dir, fileName, ID);
 		}
 		
 		public Results_1N.Results_1N findMatch1N (ImageSignature70.ImageSignature sig, string a1File, string b1File)

@@ -348,7 +348,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
                 return false;
             }
 
-            return true;
+            return b;
         }
         public Results_1N.Results_1N match_1To1(ImageSignature70.ImageSignature sig, ImageSignature70.ImageSignature sig1)
         {
@@ -662,8 +662,8 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
         {
             long w = 0;
 
-            w = mr.findMatch11_Diagnosis(imgSig1, imgSig2, 1);
-            if (w > 0)
+            w = mr.findMatch11_Diagnosis(i1, i2, 1);
+            if (w != -999)
             {
                 return ((int)w);
             }

@@ -83,6 +83,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 			int p=0;
 			
 			try{
+				out63.clear();
 				p=1;
 				if(sig==null) {appendText("No Signature! \n");return false;}
 				
@@ -132,7 +133,6 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 					
 				//match
 				p=6;
-				out63.clear();
 				
 				hc.Reset();
 				
@@ -571,7 +571,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 			bb = abmf.open(fnb);
 			if(!bb){return false;}
 			
-			int k=fnb.LastIndexOf(".");
+			int k=fnb.Length-System.IO.Path.GetExtension(fnb).Length;
 			if(k<0){k=fnb.Length;}
 
 			string fnb2=fnb.Substring(0, k)+".htm";

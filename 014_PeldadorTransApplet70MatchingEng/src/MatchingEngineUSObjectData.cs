@@ -10,7 +10,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
     public class MatchingEngineUSObjectData
     {
         public MatchingEngineUS abmbiln;
-        public MatchingEngineUSLayer me;
+        public MatchingEngineUSLayer me { get { return abmbiln.meLayer; } }
         public Results_1N.Results_1N out63;
         protected char c = '\r';
         private int iOutputType = 0;
@@ -35,7 +35,6 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
         public MatchingEngineUSObjectData(MatchingEngineUS abmbiln1)
         {
             abmbiln = abmbiln1;
-            me = abmbiln.meLayer;
             out63 = new Results_1N.Results_1N(abmbiln1.display);
             abmf = new abmFile(abmbiln1.msg);
             abmf1 = new abmFile(abmbiln1.msg);
@@ -209,7 +208,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
                 {
                     this.currentSum = (d1 + d2) / 2;
                 }
-                result = result && compareInt(d1, d2, k);
+                result = result && compareInt(d1, d2, UnserpervisedScale);
             }
 
             if (result == false)

@@ -13,6 +13,9 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 	{	
 		//Remark: Part 1 start
 		
+		//diagnostic prints, off by default
+		private  bool debug=false;
+		
 		//constructor
 		public MatchingEngineUSObjectLow(MatchingEngineUS abmbiln1):base(abmbiln1)
 		{
