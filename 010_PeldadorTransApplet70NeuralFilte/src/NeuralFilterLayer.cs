@@ -37,11 +37,11 @@ namespace Peldador.TransApplet70.NeuralFilter70
 			if(!b)
 			 appendLine ("NeuralFilter: biotraining fails!");
 
-			b=nfTraining.train(a1_txt,match_txt);
-			if(!b)
+			bool b1=nfTraining.train(a1_txt,match_txt);
+			if(!b1)
 			 appendLine ("NeuralFilter: neuraltraining fails!");
 
-			return b;
+			return b && b1;
 		}
 
 		public Results_1N.Results_1N findMatch11 (
@@ -70,6 +70,17 @@ namespace Peldador.TransApplet70.NeuralFilter70
 		  if(filter.canPrint)
 			appendLine("findMatch11 (Bitmap left, Bitmap right)");
 
+			return findMatch11(left, right, "NA", "NA", "NA");
+		}
+
+		private Results_1N.Results_1N findMatch11 (
+			System.Drawing.Bitmap left,
+			System.Drawing.Bitmap right,
+			string localDir,
+			string localFileName,
+			string ID
+			)
+		{
 			if(left==null || right==null)
 			{
 				appendLine("Invalid input image paths!\n");
@@ -88,6 +99,10 @@ namespace Peldador.TransApplet70.NeuralFilter70
 				appendLine("Invalid input image paths!\n");
 				return new Results_1N.Results_1N();
 			}
+
+			right_Sig.setID(ID);
+			right_Sig.setImagePath(localDir);
+			right_Sig.setImageName(localFileName);
 
 			return findMatch11(left_Sig, right_Sig);
 		}
@@ -119,7 +134,7 @@ namespace Peldador.TransApplet70.NeuralFilter70
 			string localFileName=basic.getFileName(path2);
 			string localID=basic.getIDFromFileName(localFileName);		
 
-			return findMatch11(img1, img2);
+			return findMatch11(img1, img2, localDir, localFileName, localID);
 		}
 
 
