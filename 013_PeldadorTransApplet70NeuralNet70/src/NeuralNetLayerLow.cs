@@ -326,7 +326,7 @@ namespace Peldador.TransApplet70.NeuralNet70
 		#region NN_parameters_static
 		public void setSymmetry( int i ) 
 		{
-			if( i >=0 && i <= 6)
+			if( i == 0 || ( i >= 3 && i <= 6 ) )
 				abmnlabmdata.iSymmetry = i;
 			else
 				abmnlabmdata.iSymmetry = 3;

@@ -47,9 +47,9 @@ namespace Peldador.TransApplet70.NeuralNet70
             if (sum == 0)
             {
                 autoSeg_x1 = 0;
-                autoSeg_x2 = 100;
+                autoSeg_x2 = new_w;
                 autoSeg_y1 = 0;
-                autoSeg_y2 = 100;
+                autoSeg_y2 = new_h;
                 return;
             }
 

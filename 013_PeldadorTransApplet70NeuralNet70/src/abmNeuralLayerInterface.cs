@@ -5,9 +5,9 @@ namespace Peldador.TransApplet70.NeuralNet70 {
 	internal class abmNeuralLayerInterface {
 		private NeuralNetLayer p;
 		private peldador8429 sl_gd;
-		private peldador5378 sl;
-		private peldador8429Seg sl_gdSeg;
-		private peldador5378Seg slSeg;
+		private Peldador.PolyApplet70.SymLow sl;
+		private Peldador.PolyApplet70.GlobalData sl_gdSeg;
+		private Peldador.PolyApplet70.SymLow slSeg;
 		internal Peldador.PolyApplet70.NNResults nnr;
 
 		internal Peldador.PolyApplet70.PolyApplet70 abm;
@@ -59,12 +59,12 @@ namespace Peldador.TransApplet70.NeuralNet70 {
 				}
 				//for segmentation
 				//full frame
-				sl_gdSeg = new peldador8429Seg(p.a.display);
+				sl_gdSeg = new Peldador.PolyApplet70.GlobalData();
 				sl_gdSeg.bm_SymStart = 0;
 				sl_gdSeg.bm_SymEnd = abm.getNeuronW() * abm.getNeuronH() - 1;
 				sl_gdSeg.bm_SymxDim = abm.getNeuronW();
 				sl_gdSeg.bm_SymyDim = abm.getNeuronH();
-				slSeg = new peldador5378Seg(sl_gdSeg);
+				slSeg = new Peldador.PolyApplet70.SymLow(p.f, sl_gdSeg);
 
 
 				if (p.canPrint) {

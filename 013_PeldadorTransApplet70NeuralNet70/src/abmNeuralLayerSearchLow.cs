@@ -187,10 +187,10 @@ namespace Peldador.TransApplet70.NeuralNet70
 		  {
 			  long localScore = Int64.Parse(a.currentScore.Trim());
 			  String shortFileName = a.f.getFileName(localPath);
-			  x_trans = a.abmnlabmdata.xw * Int32.Parse(a.currentX.Trim()) / normalizationW;
-			  y_trans = a.abmnlabmdata.yh * Int32.Parse(a.currentY.Trim()) / normalizationH;
-			  w_trans = a.abmnlabmdata.xw * Int32.Parse(a.currentW.Trim()) / normalizationW;
-			  h_trans = a.abmnlabmdata.yh * Int32.Parse(a.currentH.Trim()) / normalizationH;
+			  x_trans = a.imagePacket.imageOriginal.Width * Int32.Parse(a.currentX.Trim()) / normalizationW;
+			  y_trans = a.imagePacket.imageOriginal.Height * Int32.Parse(a.currentY.Trim()) / normalizationH;
+			  w_trans = a.imagePacket.imageOriginal.Width * Int32.Parse(a.currentW.Trim()) / normalizationW;
+			  h_trans = a.imagePacket.imageOriginal.Height * Int32.Parse(a.currentH.Trim()) / normalizationH;
 
 			  if (localScore > a.abmnlabmdata.iT_externalWeightCut)
 			  {
@@ -226,10 +226,10 @@ namespace Peldador.TransApplet70.NeuralNet70
         try
         {
             long localScore = Int64.Parse(a.currentScore.Trim());
-            x_trans = a.abmnlabmdata.xw * Int32.Parse(a.currentX.Trim()) / normalizationW;
-            y_trans = a.abmnlabmdata.yh * Int32.Parse(a.currentY.Trim()) / normalizationH;
-            w_trans = a.abmnlabmdata.xw * Int32.Parse(a.currentW.Trim()) / normalizationW;
-            h_trans = a.abmnlabmdata.yh * Int32.Parse(a.currentH.Trim()) / normalizationH;
+            x_trans = a.imagePacket.imageOriginal.Width * Int32.Parse(a.currentX.Trim()) / normalizationW;
+            y_trans = a.imagePacket.imageOriginal.Height * Int32.Parse(a.currentY.Trim()) / normalizationH;
+            w_trans = a.imagePacket.imageOriginal.Width * Int32.Parse(a.currentW.Trim()) / normalizationW;
+            h_trans = a.imagePacket.imageOriginal.Height * Int32.Parse(a.currentH.Trim()) / normalizationH;
 
             if (localScore > 0)
             {

@@ -89,7 +89,7 @@ namespace Peldador.TransApplet70.NeuralNet70
               appendText(e.ToString());
           }
 
-		  return true;
+		  return trained;
 	  }
 
       public bool train(Bitmap bImg, int x, int y, int w, int h)
@@ -117,12 +117,10 @@ namespace Peldador.TransApplet70.NeuralNet70
 			  return false;
 		  }
 
+          bool done = false;
           try
           {
-              bool b = train_1_init();
-              if (!b) return false;
-
-              b = retrain_2_check(bImg);
+              bool b = retrain_2_check(bImg);
               if (!b) return false;
 
               b = train_3_getTrainingSegment();
@@ -135,13 +133,14 @@ namespace Peldador.TransApplet70.NeuralNet70
               b = retrain_4_retrain();
               canRetrain = b;
               trained = b;
+              done = b;
           }
           catch (Exception e)
           {
               appendText(e.ToString());
           }
 
-          return true;
+          return done;
       }
 
 	  //*-------------------------------------
@@ -170,6 +169,8 @@ namespace Peldador.TransApplet70.NeuralNet70
       {
           //* Get image
           a.imagePacket.imageOriginal = bImg;
+          a.abmnlabmdata.xw = bImg.Width;
+          a.abmnlabmdata.yh = bImg.Height;
 
           trainSignature = a.signatureFilter.getSignature(bImg);
 

@@ -1,5 +1,5 @@
 namespace Peldador.TransApplet70.NeuralNet70 {
-	internal class peldador3679Seg {
+	internal class peldador3679 {
 		private const int Max_frame = 10000;
 		private const int limit = 15000;
 		private const int maxTotal = 150000000;
@@ -10,7 +10,7 @@ namespace Peldador.TransApplet70.NeuralNet70 {
 		private int frame;
 		private int offset;
 		private int pages;
-		public peldador3679Seg() {
+		public peldador3679() {
 			data = new int[Max_frame][];
 			while (data == null) {
 				data = new int[Max_frame][];

@@ -97,6 +97,7 @@ namespace Peldador.PolyApplet70
 			int blurLimit = ones * gd.blurring / 100;
 			int interruptions = 0;
 			int neuralMethod;
+			long bestScore0 = 0;
 
 			gd.bm_order.Reset();
 			gd.bm_index.Reset();
@@ -202,8 +203,8 @@ namespace Peldador.PolyApplet70
 						minRecX -= gd.smallTranSegmentXstart;
 						maxRecX = minRecX + radiusX;
 						maxRecY = minRecY + radiusY;
-						if (maxRecX > 99) maxRecX = 99;
-						if (maxRecY > 99) maxRecY = 99;
+						if (maxRecX > gd.neuralW - 1) maxRecX = gd.neuralW - 1;
+						if (maxRecY > gd.neuralH - 1) maxRecY = gd.neuralH - 1;
 
 						int Area, NON, idx;
 						temp = maxRecY * gd.neuralW + maxRecX;
@@ -252,6 +253,14 @@ namespace Peldador.PolyApplet70
 					neuralMethod = gd.type;
 					if (matchScore0 > 0)
 					{
+						if (matchScore0 > bestScore0) {
+							bestScore0 = matchScore0;
+							gd.xSegStart = angleSegStart;
+							gd.ySegStart = ySegStart;
+							gd.xSegLength = xSegLength;
+							gd.ySegLength = ySegLength;
+							gd.segAngle = segAngle;
+						}
 						if (neuralMethod == 0)
 						{
 							score += matchScore0;
@@ -259,11 +268,6 @@ namespace Peldador.PolyApplet70
 						else if (neuralMethod == 1) {
 							if (matchScore0 > score) {
 								score = matchScore0;
-								gd.xSegStart = angleSegStart;
-								gd.ySegStart = ySegStart;
-								gd.xSegLength = xSegLength;
-								gd.ySegLength = ySegLength;
-								gd.segAngle = segAngle;
 							}
 						}
 						if (neuralMethod == 2)

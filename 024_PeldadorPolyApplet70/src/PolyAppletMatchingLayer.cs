@@ -53,14 +53,14 @@ namespace Peldador.PolyApplet70
 			NNResults testResults = new NNResults();
 
 			testResults.score = retrieval50(matchArray);
-			if (testResults.score <= 0)
-				testResults.x = testResults.y = testResults.w = testResults.h = 0;
 			testResults.matchArray = matchArray;
 			testResults.x = a.gd.xSegStart;
 			testResults.y = a.gd.ySegStart;
 			testResults.w = a.gd.xSegLength;
 			testResults.h = a.gd.ySegLength;
 			testResults.r = a.gd.segAngle;
+			if (testResults.score <= 0)
+				testResults.x = testResults.y = testResults.w = testResults.h = 0;
 
 			return testResults;
 		}
@@ -69,8 +69,6 @@ namespace Peldador.PolyApplet70
 		{
 			NNResults testResults = new NNResults();
 			testResults.score = retrieval50(matchArray);
-			if (testResults.score <= 0)
-				testResults.x = testResults.y = testResults.w = testResults.h = 0;
 
 			testResults.matchArray = new int[matchArray.Length];
 			int k;
@@ -82,6 +80,8 @@ namespace Peldador.PolyApplet70
 			testResults.w = a.gd.xSegLength;
 			testResults.h = a.gd.ySegLength;
 			testResults.r = a.gd.segAngle;
+			if (testResults.score <= 0)
+				testResults.x = testResults.y = testResults.w = testResults.h = 0;
 
 
 			return testResults;

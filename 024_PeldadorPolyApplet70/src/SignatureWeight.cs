@@ -1,6 +1,6 @@
 using System;
 using Peldador.TransApplet70.Helper70;
-using Peldador.TransApplet70.NNUnsupervisedFilter70;
+using Peldador.PolyApplet70;
 using Peldador.TransApplet70.NNSignatureGenerator70;
 using Peldador.TransApplet70.Results_1N;
 using Peldador.TransApplet70.ImageSignature70;
@@ -39,8 +39,9 @@ namespace Peldador.PolyApplet70
 			int i;
 			for (i = 0; i < NElement; i++)
 			{
-				cost += System.Math.Abs(A[i] - B[i])/10;
+				cost += System.Math.Abs(A[i] - B[i]);
 			}
+			cost /= 10;
 			if (canPrint)
 				appendText("" + cost + "\n");
 

@@ -627,7 +627,7 @@ namespace Peldador.PolyApplet70
         }
         private int D2Scalingxya(char[] b, char[] c, int seglengthx, int seglengthy)
         {
-            if (seglengthx == -1 || seglengthx == -1)
+            if (seglengthx == -1 || seglengthy == -1)
             {
                 return -1;
             }
@@ -732,11 +732,11 @@ namespace Peldador.PolyApplet70
                 gd.bm_order.InsertAfter(counter);
                 int xmin = xmin2D(a);
                 int xmax = xmax2D(a);
-                gd.bm_aux.InsertAfter(xmin);
-                gd.bm_aux.InsertAfter(xmax - xmin + 1);
                 int ymin = ymin2D(a);
                 int ymax = ymax2D(a);
+                gd.bm_aux.InsertAfter(xmin);
                 gd.bm_aux.InsertAfter(ymin);
+                gd.bm_aux.InsertAfter(xmax - xmin + 1);
                 gd.bm_aux.InsertAfter(ymax - ymin + 1);
                 gd.bm_aux.InsertAfter(0);
                 for (i = 0; i < gd.N; i++)
@@ -1170,7 +1170,7 @@ namespace Peldador.PolyApplet70
         }
         private int D2Scalingxy(char[] b, char[] c, int seglengthx, int seglengthy)
         {
-            if (seglengthx == -1 || seglengthx == -1)
+            if (seglengthx == -1 || seglengthy == -1)
             {
                 return -1;
             }
@@ -1288,7 +1288,7 @@ namespace Peldador.PolyApplet70
         }
         private int D2Scalingxy(char[] b, char[] c, int seglengthx, int seglengthy, int increment)
         {
-            if (seglengthx == -1 || seglengthx == -1)
+            if (seglengthx == -1 || seglengthy == -1)
             {
                 return -1;
             }
@@ -1307,7 +1307,7 @@ namespace Peldador.PolyApplet70
                     for (l = 0; l < gd.bm_SymyDim - j + 1; l += xytransl)
                     {
                         D2Scalingxy1(b, c, seglengthx, seglengthy, i, j, k, l);
-                        D2printarray(c, seglengthx, seglengthy, i, j);
+                        D2printarray(c, i, j, k, l);
                         initc(c);
                     }
                 }
@@ -1614,7 +1614,7 @@ namespace Peldador.PolyApplet70
                             i++;
                         }
                     }
-                    zAngleeldefen = ll * 10;
+                    zAngleeldefen = ll;
                     bm_Symxytranslation2DEldefen(i, temppattern, 6);
                     for (k = 0; k < gd.N; k++)
                     {
@@ -1632,7 +1632,7 @@ namespace Peldador.PolyApplet70
                             i++;
                         }
                     }
-                    zAngleeldefen = ll * 10;
+                    zAngleeldefen = ll;
                     bm_Symxytranslation2DEldefen(i, temppattern, 6);
                     for (k = 0; k < gd.N; k++)
                     {
@@ -1654,7 +1654,7 @@ namespace Peldador.PolyApplet70
                             i++;
                         }
                     }
-                    zAngleeldefen = ll * 10;
+                    zAngleeldefen = ll;
                     bm_Symxytranslation2DEldefen(i, temppattern, 6);
                     for (k = 0; k < gd.N; k++)
                     {
@@ -1672,7 +1672,7 @@ namespace Peldador.PolyApplet70
                             i++;
                         }
                     }
-                    zAngleeldefen = ll * 10;
+                    zAngleeldefen = ll;
                     bm_Symxytranslation2DEldefen(i, temppattern, 6);
                     for (k = 0; k < gd.N; k++)
                     {
@@ -1862,7 +1862,7 @@ namespace Peldador.PolyApplet70
                     temppattern[k] = '0';
                 }
             }
-            gd.SetOfSymmetryIndex = 5;
+            gd.SetOfSymmetryIndex = 6;
         }
         private void bm_SymzRotatexyScaling2Dold(int sum, char[] position)
         {

@@ -120,6 +120,8 @@ internal class TrainHigh {
 
 	public  void InstallVector(int sum, char[] position) { 
 
+	int xmin = gd.neuralW, ymin = gd.neuralH, xmax = 0, ymax = 0;
+
 	for (int p = 0;p<gd.N;p++) {
 
 		if (position[p]>='1') {
@@ -128,11 +130,25 @@ internal class TrainHigh {
 
 		gd.bm_index.InsertAfter(position[p] - '0');
 
+		xmin = System.Math.Min(xmin, p % gd.neuralW); xmax = System.Math.Max(xmax, p % gd.neuralW);
+
+		ymin = System.Math.Min(ymin, p / gd.neuralW); ymax = System.Math.Max(ymax, p / gd.neuralW);
+
 		}
 
 	}
 
 	gd.bm_order.InsertAfter(sum);
+
+	gd.bm_aux.InsertAfter(xmin);
+
+	gd.bm_aux.InsertAfter(ymin);
+
+	gd.bm_aux.InsertAfter(xmax - xmin + 1);
+
+	gd.bm_aux.InsertAfter(ymax - ymin + 1);
+
+	gd.bm_aux.InsertAfter(0);
 
 	}
 
@@ -141,6 +157,8 @@ internal class TrainHigh {
 	public bool htrain33(int iSym, int sum, char[] position) {
 
 	Clear();
+
+	if (iSym == 0) InstallVector(sum, position);
 
 	SymmetryTrain(iSym, sum, position);
 
@@ -158,6 +176,8 @@ internal class TrainHigh {
 
 	gd.bm_index.Reset();
 
+	gd.bm_aux.Reset();
+
 	int n;
 
 	while ((n = gd.bm_order.CurrentItem())!= 65000) {
@@ -166,11 +186,15 @@ internal class TrainHigh {
 
 		gd.bm_index.AdvanceN(n*2);
 
+		gd.bm_aux.AdvanceN(5);
+
 	}
 
 	gd.bm_order.backN(1);
 
 	gd.bm_index.backN(1);
+
+	gd.bm_aux.backN(1);
 
 	InstallVector(sum, position);
 
