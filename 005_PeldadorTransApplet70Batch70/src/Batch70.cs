@@ -24,16 +24,16 @@ namespace Peldador.TransApplet70.Batch70
 		public Peldador.TransApplet70.NeuralFilter70.NeuralFilter nf70;
 		public Peldador.TransApplet70.NeuralNet70.NeuralNet70 nn70;
 
-		internal string softwareDir = System.Windows.Forms.Application.StartupPath+"\\data\\";
+		internal string softwareDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "data")+Path.DirectorySeparatorChar;
 		internal string softwareDir1 = System.Windows.Forms.Application.StartupPath;
 
-		internal string a1File=System.Windows.Forms.Application.StartupPath+"\\data\\a1.txt";
-		internal string a2File=System.Windows.Forms.Application.StartupPath+"\\data\\a2.txt";
-		internal string a3File=System.Windows.Forms.Application.StartupPath+"\\data\\a3.txt";
-		internal string a4File=System.Windows.Forms.Application.StartupPath+"\\data\\a4.txt";
-		internal string a5File=System.Windows.Forms.Application.StartupPath+"\\data\\a5.txt";
-		internal string b1File=System.Windows.Forms.Application.StartupPath+"\\data\\b1.txt";
-		internal string c1File=System.Windows.Forms.Application.StartupPath+"\\data\\c1.txt";					
+		internal string a1File=Path.Combine(System.Windows.Forms.Application.StartupPath, "data", "a1.txt");
+		internal string a2File=Path.Combine(System.Windows.Forms.Application.StartupPath, "data", "a2.txt");
+		internal string a3File=Path.Combine(System.Windows.Forms.Application.StartupPath, "data", "a3.txt");
+		internal string a4File=Path.Combine(System.Windows.Forms.Application.StartupPath, "data", "a4.txt");
+		internal string a5File=Path.Combine(System.Windows.Forms.Application.StartupPath, "data", "a5.txt");
+		internal string b1File=Path.Combine(System.Windows.Forms.Application.StartupPath, "data", "b1.txt");
+		internal string c1File=Path.Combine(System.Windows.Forms.Application.StartupPath, "data", "c1.txt");					
 
 		internal BatchLayer abmblayer;
 				
@@ -112,6 +112,11 @@ namespace Peldador.TransApplet70.Batch70
 			return abmblayer.run();
 		}
 		
+		public bool setCurrentParameters()
+		{
+			return abmblayer.setCurrentParameters();
+		}
+		
 		public Peldador.TransApplet70.TransAppletParameters.TranaAppletParameters getParameter()
 		{
 			return abmblayer.tranAppletPara;
@@ -140,17 +145,17 @@ namespace Peldador.TransApplet70.Batch70
 			}//end of if
 			
 			softwareDir = s1;
-			if(!softwareDir.EndsWith("\\")){
-				softwareDir=softwareDir+'\\';
+			if(!softwareDir.EndsWith(Path.DirectorySeparatorChar.ToString())){
+				softwareDir=softwareDir+Path.DirectorySeparatorChar;
 			}//
 			
-			a1File=softwareDir+"\\a1.txt";
-			a2File=softwareDir+"\\a2.txt";
-			a3File=softwareDir+"\\a3.txt";
-			a4File=softwareDir+"\\a4.txt";
-			a5File=softwareDir+"\\a5.txt";
-			b1File=softwareDir+"\\b1.txt";
-			c1File=softwareDir+"\\c1.txt";
+			a1File=softwareDir+"a1.txt";
+			a2File=softwareDir+"a2.txt";
+			a3File=softwareDir+"a3.txt";
+			a4File=softwareDir+"a4.txt";
+			a5File=softwareDir+"a5.txt";
+			b1File=softwareDir+"b1.txt";
+			c1File=softwareDir+"c1.txt";
 			
 			appendText("New software data folder is: "+softwareDir+"\n");
 			return true;

@@ -258,7 +258,7 @@ namespace Peldador.TransApplet70.Batch70
 // for example
     public bool Com_recLoadEx(int iB_file)
     {
-       string sFilename = "example\\abm70_" + iB_file + ".txt";
+       string sFilename = "example" + Path.DirectorySeparatorChar + "abm70_" + iB_file + ".txt";
        sFilename = abmb.a.softwareDir + sFilename;
        if(!System.IO.File.Exists(sFilename))
        {
@@ -270,7 +270,7 @@ namespace Peldador.TransApplet70.Batch70
     }
     public bool Com_recLoadSWEx(int iB_file)
     {
-       	string sFilename = "example\\bf70_" + iB_file + ".txt";
+       	string sFilename = "example" + Path.DirectorySeparatorChar + "bf70_" + iB_file + ".txt";
        	sFilename = abmb.a.softwareDir + sFilename;
  		if(!System.IO.File.Exists(sFilename))
        	{
@@ -285,7 +285,7 @@ namespace Peldador.TransApplet70.Batch70
     }
     public bool Com_recLoadASWEx(int iB_file)
     {
-       string sFilename = "example\\nf70_" + iB_file + ".txt";
+       string sFilename = "example" + Path.DirectorySeparatorChar + "nf70_" + iB_file + ".txt";
        sFilename = abmb.a.softwareDir + sFilename;
        if(!System.IO.File.Exists(sFilename))
        {
@@ -300,7 +300,7 @@ namespace Peldador.TransApplet70.Batch70
     }
     public bool Com_recLoadTemplateEx(int iB_file)
     {
-       string sFilename = "example\\tp70_" + iB_file + ".txt";
+       string sFilename = "example" + Path.DirectorySeparatorChar + "tp70_" + iB_file + ".txt";
        sFilename = abmb.a.softwareDir + sFilename;
        if(!System.IO.File.Exists(sFilename))
        {

@@ -142,7 +142,7 @@ namespace Peldador.TransApplet70.TransAppletParameters
             UnsupervisedFilter_Percent = usf70.getUnsupervisedFilterFaultScale();
             UnsupervisedFilter_Mode = usf70.getUnsupervisedFilterMode();
             UnsupervisedFilter_CutOff = usf70.getThreshold();
-            UnsupervisedFilter_ShowScore = usf70.getUnsupervisedFilterShowFile();
+            UnsupervisedFilter_ShowFile = usf70.getUnsupervisedFilterShowFile();
             UnsupervisedFilter_Blurring = usf70.getBlurring();
             UnsupervisedFilter_Sensitivity = usf70.getSensitivity();
             UnsupervisedFilter_UseRelativeScore = usf70.getUseRelativeScore();
@@ -172,7 +172,6 @@ namespace Peldador.TransApplet70.TransAppletParameters
             bioFilter_Blurring = bf70.getBlurring();
             bioFilter_Sensitivity = bf70.getSensitivity();
             bioFilter_UseRelativeScore = bf70.getUseRelativeScore();
-            bioFilter_ShowScore = bf70.getBioFilterShowFile();
             return true;
         }
 
