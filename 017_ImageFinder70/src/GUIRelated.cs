@@ -3,16 +3,7 @@ using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using Peldador.Image;
-using Peldador.Image.BiometricFilter;
-using Peldador.Image.ReductionFilter;
-using Peldador.Image.BatchFilter;
-using Peldador.Image.NeuralFilter;
-using Peldador.Image.UnsupervisedFilter;
-using Peldador.Image.ImageSignatureFilter;
-using Peldador.Image.ImageProcessingFilter;
 
-using Peldador.ImageMaker;
 
 
 namespace ImageFinder70
@@ -113,7 +104,7 @@ namespace ImageFinder70
 			/// Video Live Process parameters
 			///////////////////////////////		
 			/// from MainMenutAPI
-            videoLiveParameters = new GuiVideoLiveParameters(f.softwareDir + "temp\\", f.timer1.Interval);
+            videoLiveParameters = new GuiVideoLiveParameters(f.softwareDir + "temp" + Path.DirectorySeparatorChar, f.timer1.Interval);
 			    
         }
 	 
@@ -432,7 +423,7 @@ namespace ImageFinder70
 		    {
 		  		if(f.openFileDialog1.ShowDialog() != DialogResult.OK) return false;
 
-			    string d  = System.IO.Directory.GetCurrentDirectory();
+			    string d  = Path.GetDirectoryName(f.openFileDialog1.FileName);
 			    
 			    if(script == null)
 				{
@@ -508,7 +499,7 @@ namespace ImageFinder70
 		  {	
                if(f.openFileDialog1.ShowDialog() != DialogResult.OK) return false;
                
-               string d  = System.IO.Directory.GetCurrentDirectory();                             
+               string d  = Path.GetDirectoryName(f.openFileDialog1.FileName);                             
                imageAbsoultePath = script.input.getSubDirList(d);
 
                if(imageAbsoultePath == null)
@@ -816,15 +807,15 @@ namespace ImageFinder70
 			    return false;
 			}
 			
-            if(isPlaying)
+            if(!isPlaying)
             {
-				isPlaying = false;
+				isPlaying = true;
 				f.button5.Text = "Stop";
                 f.timer1.Enabled = true;
             }
             else
             {
-				isPlaying = true;
+				isPlaying = false;
 				f.button5.Text = "Play";
 				f.timer1.Enabled = false;
             }
@@ -854,16 +845,16 @@ namespace ImageFinder70
 			      return false;
                }
                
-			  if(isPlaying)
+			  if(!isPlaying)
 			  {
-					isPlaying = false;
+					isPlaying = true;
 					f.button5.Text = "Stop";
 			        f.timer1.Enabled = true;
 			  }
 			  else
 			  {
 			  
-					isPlaying = true;
+					isPlaying = false;
 					f.button5.Text = "Play";
 			        f.timer1.Enabled = false;
 			  }
@@ -1105,7 +1096,7 @@ namespace ImageFinder70
 			   theH = outputImageHList.getFirst();
 			   theScore = outputImageScoreList.getFirst();
 			   
-			   theAbsoluete = thePath + theName;
+			   theAbsoluete = Path.Combine(thePath, theName);
 				theAbsoluete = f.mainMenuToAPI.bSave.relToAbs(theAbsoluete);
 			   
 			   
@@ -1122,7 +1113,7 @@ namespace ImageFinder70
 			   theH = outputImageHList.getNext();
 			   theScore = outputImageScoreList.getNext();
 			   
-			   theAbsoluete = thePath + theName;
+			   theAbsoluete = Path.Combine(thePath, theName);
 				theAbsoluete = f.mainMenuToAPI.bSave.relToAbs(theAbsoluete);
 			   
 
@@ -1140,7 +1131,7 @@ namespace ImageFinder70
 			   theH = outputImageHList.getPrevious();
 			   theScore = outputImageScoreList.getPrevious();
 			   
-			   theAbsoluete = thePath + theName;
+			   theAbsoluete = Path.Combine(thePath, theName);
 			   theAbsoluete = f.mainMenuToAPI.bSave.relToAbs(theAbsoluete);
 
         }
