@@ -564,7 +564,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 		}
 		
 		
-		private bool open(string fnb)
+		internal bool open(string fnb)
 		{
 			bool bb;
 
@@ -598,7 +598,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 		
 		
 	
-		private bool close()
+		internal bool close()
 		{
 			bool b1 = abmf.outputClose();	
 			abmf1.print("</body>");

@@ -247,39 +247,5 @@ namespace Peldador.TransApplet70.MatchingEngine70
 			appendText(fnb+" generated!\n");
 			return close();
 		}
-
-		//the output file and its .htm (links) and .html (links and images)
-		private bool open(string fnb)
-		{
-			bool bb = abmf.open(fnb);
-			if(!bb){return false;}
-			
-			int k=fnb.Length-System.IO.Path.GetExtension(fnb).Length;
-
-			bb = abmf1.open(fnb.Substring(0, k)+".htm");
-			if(!bb){return false;}
-			abmf1.print("<html>");
-			abmf1.print("<body>");
-			
-			bb = abmf2.open(fnb.Substring(0, k)+".html");
-			if(!bb){return false;}
-			abmf2.print("<html>");
-			abmf2.print("<body>");
-			
-			return true;
-		}
-
-		private bool close()
-		{
-			bool b1 = abmf.outputClose();	
-			abmf1.print("</body>");
-			abmf1.print("</html>");
-			bool b2 = abmf1.outputClose();
-			abmf2.print("</body>");
-			abmf2.print("</html>");
-			bool b3 = abmf2.outputClose();
-			
-			return b1 && b2 && b3;
-		}
 	}
 }
