@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.IO;
 
 namespace Peldador.TransApplet70.ImagePacket70
 {
@@ -42,15 +41,11 @@ namespace Peldador.TransApplet70.ImagePacket70
 
 		public string getDirectory(string s)
 		{
-			if(File.Exists(s)==false) return "";
-			FileInfo fi=new FileInfo(s);
-			return fi.DirectoryName+Path.DirectorySeparatorChar;
+			return new Peldador.TransApplet70.Helper70.BasicFunction().getDirectory(s);
 		}
 		public string getFileName(string s)
 		{
-			if(File.Exists(s)==false) return "";
-			FileInfo fi=new FileInfo(s);
-			return fi.Name;
+			return new Peldador.TransApplet70.Helper70.BasicFunction().getFileName(s);
 		}
 	}
 }
