@@ -466,7 +466,7 @@ namespace Peldador.TransApplet70.Analysis70
         {
             string[] currentList;
             var b = true;
-            for (int i = 0; i < N; i++)
+            for (int i = 0; i < N - 1; i++)
             {
                 currentList = getBlock(i);
                 if (canPrint)

@@ -99,7 +99,9 @@ namespace ImageFinder70
             d.Controls.Add(n);
             d.Controls.Add(ok);
             d.AcceptButton = ok;
-            return d.ShowDialog() == DialogResult.OK ? (int)n.Value : -1;
+            d.Shown += delegate { n.Select(0, n.Text.Length); }; // a typed number replaces the 0
+            int i; // the typed text: under Mono, Enter closes the dialog before Value takes it
+            return d.ShowDialog() == DialogResult.OK && int.TryParse(n.Text, out i) ? i : -1;
         }
 
         private void addJobMenus()
@@ -248,7 +250,7 @@ namespace ImageFinder70
             button22 = newButton("Original", tabPage2);
             button23 = newButton("Preprocess BW", tabPage2);
             button24 = newButton("Preprocess Color", tabPage2);
-            button24.Location = new Point(150, 330);
+            button24.Location = new Point(150, 275); // below the small layout's buttons, above the large one's
             button24.Size = new Size(112, 23);
             button25 = newButton("Process", tabPage2);
             button21.BringToFront();

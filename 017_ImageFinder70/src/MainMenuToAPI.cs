@@ -198,7 +198,10 @@ namespace ImageFinder70
 
         internal bool countKey()
         {
-            if (!script.counting.setInput(key))
+            bool b;
+            try { b = script.counting.setInput(key); }
+            catch { b = false; } // no key, or no image
+            if (!b)
             {
                 appendText("Counting fails: " + key + "\n");
                 return false;

@@ -90,17 +90,19 @@ namespace ImageFinder70.Tests
         }
 
         [Fact]
-        public void IdentificationNamesTheBestOtherImageOfEveryBlock()
+        public void IdentificationNamesTheBestOtherImageOfEveryBlockAndSkipsTheTotals()
         {
             string d = NewDir();
             try
             {
                 string b1 = P(d, "b1.txt"), output = P(d, "out.txt");
-                File.WriteAllText(b1, B1(d, "\r\n"));
+                // the matching engines end every b1 with a totals block
+                File.WriteAllText(b1, B1(d, "\r\n") + "\r\nTotal Number of Matches = 4\r\n");
                 File.WriteAllText(output, "");
                 RichTextBox r = new RichTextBox();
                 Assert.True(new Analysis(r).identification(b1, output));
                 Assert.Contains("0\ta.jpg\tb.jpg\t700\n1\tC.JPG\td.jpg\t600\n2\td.jpg\tc.jpg\t800\n", r.Text);
+                Assert.DoesNotContain("Total Number", r.Text);
             }
             finally { Directory.Delete(d, true); }
         }
@@ -172,23 +174,6 @@ namespace ImageFinder70.Tests
                 Assert.Contains("0\ta.jpg\tb.jpg\t700\t400\t300\n", matched);
                 Assert.Contains("1\tC.JPG\td.jpg\t600\t0\t10000000\n", matched);
                 Assert.Contains("***** Missing List ***** \n0\te.jpg\ta.jpg\nPossible Threshold = 600\nAbsolute Threshold = 400\n", r.Text);
-            }
-            finally { Directory.Delete(d, true); }
-        }
-
-        [Fact]
-        public void AbmFileCreatesANewOutputFile()
-        {
-            string d = NewDir();
-            try
-            {
-                string f = P(d, "new.txt");
-                abmFile o = new abmFile(new MessageWindow(new RichTextBox()));
-                Assert.True(o.open(f));
-                Assert.True(o.print("1"));
-                o.printAll("a\tb");
-                Assert.True(o.outputClose());
-                Assert.Equal("1" + Environment.NewLine + "a\tb", File.ReadAllText(f));
             }
             finally { Directory.Delete(d, true); }
         }

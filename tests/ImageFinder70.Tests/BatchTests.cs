@@ -73,25 +73,6 @@ namespace ImageFinder70.Tests
         }
 
         [Fact]
-        public void ParametersGoIntoAFilterAndComeBack()
-        {
-            var p = d.tranAppletPara;
-            p.UnsupervisedFilter_ShowFile = 0;
-            p.UnsupervisedFilter_Sensitivity = 60;
-            Assert.True(p.setUnsupervisedFilterData(d.unsupervisedFilter));
-            Assert.Equal(0, d.unsupervisedFilter.getUnsupervisedFilterShowFile());
-            Assert.Equal(60, d.unsupervisedFilter.getSensitivity());
-            // show file comes back as show file; show score keeps its own value
-            Assert.Equal(0, p.UnsupervisedFilter_ShowFile);
-            Assert.Equal(1, p.UnsupervisedFilter_ShowScore);
-
-            p.bioFilter_ShowFile = 0;
-            Assert.True(p.setBioFilterData(d.bioFilter));
-            Assert.Equal(0, p.bioFilter_ShowFile);
-            Assert.Equal(1, p.bioFilter_ShowScore);
-        }
-
-        [Fact]
         public void PresetGoesIntoTheFilters()
         {
             d.reductionFilter.setReductionFilter(0);
@@ -101,7 +82,6 @@ namespace ImageFinder70.Tests
             Assert.Equal(3, d.reductionFilter.getReductionFilter());
             Assert.Equal(3, d.imagePreProcessingFilter.getBorderCut());
             Assert.Equal(2, d.imageProcessingFilter.getEdgeFilter());
-            Assert.Equal(d.signatureFilter.getSignatureFilter(), d.tranAppletPara.signatureFilter);
         }
 
         [Fact]

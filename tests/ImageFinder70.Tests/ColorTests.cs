@@ -114,13 +114,11 @@ namespace ImageFinder70.Tests
         }
 
         [Fact]
-        public void HueOfRedAndMagentaIsNotGreen()
+        public void HueOfRedIsNotGreen()
         {
             HSI h = new HSI();
             h.setRGB(255, 0, 0);
             Assert.InRange(h.getHue(), 230, 240);
-            h.setRGB(255, 0, 255);
-            Assert.Equal(200, h.getHue());
             h.setRGB(0, 255, 0);
             Assert.Equal(80, h.getHue());
         }

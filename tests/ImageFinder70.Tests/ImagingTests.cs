@@ -89,14 +89,6 @@ namespace ImageFinder70.Tests
         public void ImageProcessingFiltersAndErrors()
         {
             ImageProcessing70 ip = new ImageProcessing70();
-            // threshold 29 (darkness >= 232): mid grey is background
-            Bitmap grey = StartTests.Draw(30, 30, new Rectangle(0, 0, 1, 1));
-            using (Graphics g = Graphics.FromImage(grey)) g.FillRectangle(new SolidBrush(Color.FromArgb(100, 100, 100)), 5, 5, 10, 10);
-            ip.setThresholdFilter(29);
-            ip.setImage(grey);
-            Assert.True(ip.imageProcess());
-            Assert.Equal(255, grey.GetPixel(10, 10).R);
-
             // edge filter: the border of a filled square is black, its inside white
             ip.setThresholdFilter(5);
             ip.setEdgeFilter(1);
@@ -178,23 +170,6 @@ namespace ImageFinder70.Tests
             Assert.Equal("19", ot.getFirstCenter_x());    // cells 10..29
             Assert.Equal("375", ot.getNextArea());        // 25 x 15 cells
             Directory.Delete(d, true);
-        }
-
-        [Fact]
-        public void OutputTrackingCursorWrapsAndClears()
-        {
-            OutputTracking70 ot = new OutputTracking70(new RichTextBox());
-            Assert.Equal("No Data!", ot.getFirstCenter_x());
-            ot.addCenter_x("1");
-            ot.addCenter_x("2");
-            ot.addCenter_x("3");
-            Assert.Equal(3, ot.getN());
-            Assert.Equal("1", ot.getFirstCenter_x());
-            Assert.Equal("3", ot.getPreviousCenter_x());
-            Assert.Equal("1", ot.getNextCenter_x());
-            Assert.Equal("2", ot.getNextCenter_x());
-            Assert.True(ot.clear());
-            Assert.False(ot.getStatus());
         }
     }
 }

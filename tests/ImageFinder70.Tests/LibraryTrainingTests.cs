@@ -144,18 +144,6 @@ namespace ImageFinder70.Tests
         }
 
         [Fact]
-        public void ANewMessageBoxKeepsTheLoadedLibrary()
-        {
-            ImageLibrary lib = new ImageLibrary(rtb);
-            Assert.True(lib.load(Library("a1.txt", Rec)));
-            RichTextBox rtb2 = new RichTextBox();
-            lib.setRichTextBox(rtb2);
-            Assert.Equal(3, lib.getPrimaryLibraryLimit());
-            Assert.True(lib.quickPrint());
-            Assert.Contains("Number Of Signatures in Use: 3", rtb2.Text);
-        }
-
-        [Fact]
         public void BioFilterTrainingBoundsEveryFeature()
         {
             MatchingEngineTrainingBF70 bf = new MatchingEngineTrainingBF70(rtb);

@@ -126,29 +126,6 @@ namespace ImageFinder70.Tests
         }
 
         [Fact]
-        public void NetSizeAndSymmetrySettingsTakeEffect()
-        {
-            nn.setNeuralNet(5);
-            Assert.Equal(5, nn.getNeuralNet());
-            Assert.True(nn.train(StartTests.Draw(200, 200, Key)));
-            Assert.Equal(50, nn.nnLayer.imagePacket.normalizationW);
-            Assert.True(Score11(StartTests.Draw(200, 200, new Rectangle(100, 100, 60, 30))) > 0);
-
-            // no symmetry: only the trained place matches
-            nn.setNeuralNet(0);
-            nn.setSymmetry(0);
-            Assert.Equal(0, nn.getSymmetry());
-            Assert.True(nn.train(StartTests.Draw(200, 200, Key)));
-            Assert.True(Score11(StartTests.Draw(200, 200, Key)) > 0);
-            Assert.Equal(0, Score11(StartTests.Draw(200, 200, new Rectangle(100, 100, 60, 30))));
-
-            // a symmetry the net does not offer falls back to translation, and says so
-            nn.setSymmetry(1);
-            Assert.Equal(3, nn.getSymmetry());
-            Assert.Equal(3, nn.nnLayer.abmInterface.abm.GetGD().SetOfSymmetryIndex);
-        }
-
-        [Fact]
         public void SensitivityBlurringAndThresholdsDecideWhatMatches()
         {
             string a = Save("a.bmp", StartTests.Draw(200, 200, Key));

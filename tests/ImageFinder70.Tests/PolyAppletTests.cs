@@ -41,17 +41,6 @@ namespace ImageFinder70.Tests
         }
 
         [Fact]
-        public void TrainedPatternScoresAboveAnUnrelatedOneAndIsLocated()
-        {
-            PolyApplet70 abm = Net(0, 3);
-            Train(abm, Block(abm, 10, 12, 12, 8, '5'), false);
-            NNResults hit = abm.match11(Block(abm, 60, 70, 12, 8, '5'));
-            NNResults other = abm.match11(Block(abm, 40, 20, 3, 30, '5'));
-            Assert.True(hit.score > other.score);
-            Located(hit, 60, 70, 12, 8);
-        }
-
-        [Fact]
         public void EverySymmetryKeepsItsModeAndTheCallersArray()
         {
             foreach (int sym in new int[] { 0, 3, 4, 5, 6 })

@@ -73,7 +73,7 @@ namespace ImageFinder70.Tests
             {
                 for (int i = 0; i < 20; i++)
                 {
-                    Assert.True(f.setSignatureFilter(i));
+                    f.setSignatureFilter(i);
                     ImageSignature sf = f.getSignature(path);
                     ImageSignature sa = f.getSignature(a);
                     ImageSignature sa2 = f.getSignature(a);

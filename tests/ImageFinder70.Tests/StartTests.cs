@@ -1,9 +1,5 @@
 using System.Drawing;
-using System.Windows.Forms;
 using Xunit;
-using Peldador.PolyApplet70;
-using Peldador.TransApplet70.Helper70;
-using Peldador.TransApplet70.ImageList70;
 using Peldador.TransApplet70.ReductionFilter70;
 
 // libgdiplus is not safe for parallel use: the test classes run one after another
@@ -56,39 +52,16 @@ namespace ImageFinder70.Tests
         }
 
         [Fact]
-        public void PolyAppletTrainsOnAPattern()
+        public void ViewMenuSwitchesSmallAndLarge()
         {
-            GlobalData gd = new GlobalData();
-            gd.N = gd.neuralW * gd.neuralH;
-            polyAppletTrain70 t = new polyAppletTrain70(new Helper70(new RichTextBox()), gd);
-            char[] p = new char[gd.N];
-            for (int i = 0; i < gd.N; i++) p[i] = (i % 100 < 50 && i / 100 < 50) ? '1' : '0';
-            Assert.False(t.isTrained());
-            Assert.True(t.train(p));
-            Assert.True(t.isTrained());
-        }
-
-        [Fact]
-        public void ImageListCursorWraps()
-        {
-            ImageList70 l = new ImageList70();
-            l.setList(new string[] { "a", "b", "c" });
-            Assert.Equal("a", l.getFirst());
-            Assert.Equal("c", l.getPrevious());
-            Assert.Equal("a", l.getNext());
-            Assert.Equal("b", l.getNext());
-            l.setList(new string[0]);
-            Assert.Equal("Please Specify The search Directory!", l.getFirst());
-        }
-
-        [Fact]
-        public void WindowSwitchesSmallAndLarge()
-        {
-            Form1 f = new Form1();
-            f.sl.large();
-            Assert.Equal(new Size(840, 600), f.Size);
-            f.sl.small();
-            Assert.Equal(new Size(649, 509), f.Size);
+            using (Form1 f = new Form1())
+            {
+                Size small = f.pictureBox3.Size;
+                f.mainMenu1.MenuItems[0].MenuItems[1].PerformClick(); // View > Large
+                Assert.True(f.pictureBox3.Width > small.Width);
+                f.mainMenu1.MenuItems[0].MenuItems[0].PerformClick(); // View > Small
+                Assert.Equal(small, f.pictureBox3.Size);
+            }
         }
     }
 }

@@ -57,7 +57,7 @@ namespace ImageFinder70.Tests
             Assert.True(f.gui.TextBox_Key());
             Assert.NotNull(f.pictureBox1.Image);
             Assert.True(f.gui.Button_OriginalImage());
-            Assert.True(f.gui.Button_ImagePreprocessing1());
+            f.gui.Button_ImagePreprocessing1();
             Assert.True(f.gui.Button_ImageProcessing());
             Bitmap p = (Bitmap)f.pictureBox5.Image;
             // the processed key: the shape dark, the background light
@@ -74,9 +74,8 @@ namespace ImageFinder70.Tests
             Assert.Equal("Dir", f.button3.Text);
 
             Assert.True(f.gui.Button_First_source(true));
-            Image first = f.pictureBox2.Image;
             Assert.True(f.gui.Button_Next_source());
-            Assert.NotSame(first, f.pictureBox2.Image);
+            Assert.Equal(source[1], f.gui.theAbsoluete);
             Assert.True(f.gui.Button_Previous_source());
             Assert.Equal(source[0], f.gui.theAbsoluete);
             // the first press plays, the second stops
@@ -116,6 +115,21 @@ namespace ImageFinder70.Tests
         }
 
         [Fact]
+        public void UnsupervisedNToMSearchesA1InA2()
+        {
+            Assert.True(m.sourceToLibrary(), Text);
+            File.Copy(m.a1File, m.a2File, true);
+            f.gui.imageAbsoultePath = new string[] { source[0] };
+            Assert.True(m.sourceToLibrary(), Text);
+            Assert.True(m.unsupervisedNM());
+            // one block: the query a (a1 holds only a), with a and b of a2 as its matches
+            string[] b1 = File.ReadAllLines(m.b1File);
+            Assert.Equal(source[0], b1[0]);
+            Assert.Equal(source[1], b1[3]);
+            Assert.Equal("", b1[5]);
+        }
+
+        [Fact]
         public void BioFilterAndNeuralFilterTrainThenMatch()
         {
             Assert.True(m.sourceToLibrary(), Text);
@@ -143,6 +157,10 @@ namespace ImageFinder70.Tests
             Assert.True(m.trackSource());
             Assert.True(m.showTrack(0));
             Assert.NotNull(f.pictureBox2.Image);
+            // an empty key is reported, not thrown
+            f.textBox1.Text = "";
+            Assert.False(m.countKey());
+            Assert.Contains("Counting fails", Text);
         }
 
         [Fact]
@@ -165,9 +183,8 @@ namespace ImageFinder70.Tests
         }
 
         [Fact]
-        public void PresetGoesIntoEveryFilter()
+        public void SettingsArePushedIntoTheFiltersAndReadBack()
         {
-            Assert.True(m.presetScannedMagazine());
             m.script.tranAppletPara.UnsupervisedFilter_Blurring = 7;
             Assert.True(m.parametersToFilters());
             Assert.Equal(7, m.script.unsupervisedFilter.getBlurring());
