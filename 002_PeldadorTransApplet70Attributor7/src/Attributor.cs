@@ -115,12 +115,12 @@ namespace Peldador.TransApplet70.Attributor70
         }
 
         /// <summary>
-        /// the signature filter the codes come from
+        /// the signature filter the codes come from: nothing to keep, the generator asks
+        /// for each code of its filter through getAttributes
         /// </summary>
         /// <param name="x">signature filter, 0 - 19</param>
         public void setSignatureFilter(int x)
         {
-            abmbilb.iSignatureFilter = x;
         }
     }
 }

@@ -37,11 +37,6 @@ namespace Peldador.TransApplet70.Attributor70
         internal int sum;
 
         /// <summary>
-        /// the selected signature filter
-        /// </summary>
-        internal int iSignatureFilter;
-
-        /// <summary>
         /// counting codes: 0 count, 1 max area, 2 min area, 3 average area, 4 total area,
         /// 5-14 areas of the 10 largest objects, 15-24 their perimeters
         /// </summary>

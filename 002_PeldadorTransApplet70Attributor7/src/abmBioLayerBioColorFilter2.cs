@@ -41,7 +41,7 @@ namespace Peldador.TransApplet70.Attributor70
 
         Bitmap bImage;
 
-        int[] templateArray = new int[NUMBEROFELEMENTS];
+        int[] templateArray = null; // computed when the first code is asked for
 
         public abmBioLayerBioColorFilter2(AttributorLayer abmbilb1)
         {
@@ -49,26 +49,27 @@ namespace Peldador.TransApplet70.Attributor70
         }
 
         /// <summary>
-        /// set the image and compute its attributes
+        /// set the image; its attributes are computed when a signature first asks for one
+        /// (most signature filters use no colour code)
         /// </summary>
         /// <param name="b">image</param>
         /// <returns>false if there is no image</returns>
         public bool setImage(Bitmap b)
         {
             bImage = b;
-            templateArray = new int[NUMBEROFELEMENTS];
-            if (bImage == null) return false;
-
-            int[] pixels = Peldador.TransApplet70.ReductionFilter70.PixelGrabber.getPixelsColor(bImage);
-            if (pixels == null || pixels.Length == 0) return false;
-
-            compute(pixels, bImage.Width, bImage.Height);
-            return true;
+            templateArray = null;
+            return bImage != null;
         }
 
         internal int getTemplateElement(int iCode)
         {
             if (iCode < 0 || iCode >= NUMBEROFELEMENTS) return 0;
+            if (templateArray == null)
+            {
+                templateArray = new int[NUMBEROFELEMENTS];
+                int[] pixels = bImage == null ? null : Peldador.TransApplet70.ReductionFilter70.PixelGrabber.getPixelsColor(bImage);
+                if (pixels != null && pixels.Length > 0) compute(pixels, bImage.Width, bImage.Height);
+            }
             return templateArray[iCode];
         }
 

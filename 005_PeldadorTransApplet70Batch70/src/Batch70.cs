@@ -116,6 +116,11 @@ namespace Peldador.TransApplet70.Batch70
 		{
 			return abmblayer.setCurrentParameters();
 		}
+
+		public bool getCurrentParameters()
+		{
+			return abmblayer.getCurrentParameters();
+		}
 		
 		public Peldador.TransApplet70.TransAppletParameters.TranaAppletParameters getParameter()
 		{
@@ -275,6 +280,19 @@ namespace Peldador.TransApplet70.Batch70
 			}//end of try
 			return true;
 		}//end of setCurrentParameters()
+
+		//every filter's current settings back into the parameters
+		public bool getCurrentParameters()
+		{
+			return tranAppletPara.getPreProcessingFilterData(a.ipp70)
+				& tranAppletPara.getImageProcessingFilterData(a.ip70)
+				& tranAppletPara.getReductionFilterData(a.rd70)
+				& tranAppletPara.getSignatureFilterData(a.sf70)
+				& tranAppletPara.getUnsupervisedFilterData(a.us70)
+				& tranAppletPara.getBioFilterData(a.bf70)
+				& tranAppletPara.getNeuralFilterData(a.nf70)
+				& tranAppletPara.getNeuralNetData(a.nn70);
+		}//end of getCurrentParameters()
 
 		
 

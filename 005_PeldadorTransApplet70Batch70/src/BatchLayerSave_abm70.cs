@@ -61,15 +61,8 @@ namespace Peldador.TransApplet70.Batch70
 		internal bool printData()
 		{
 			try{
+				abmb.getCurrentParameters();
 				TransAppletParameters.TranaAppletParameters p = abmb.tranAppletPara;
-				p.getPreProcessingFilterData(abmb.a.ipp70);
-				p.getImageProcessingFilterData(abmb.a.ip70);
-				p.getReductionFilterData(abmb.a.rd70);
-				p.getSignatureFilterData(abmb.a.sf70);
-				p.getUnsupervisedFilterData(abmb.a.us70);
-				p.getBioFilterData(abmb.a.bf70);
-				p.getNeuralFilterData(abmb.a.nf70);
-				p.getNeuralNetData(abmb.a.nn70);
 
 				FieldInfo[] f = getParameterFields();
 				StringBuilder sb = new StringBuilder();

@@ -590,7 +590,7 @@ namespace Peldador.TransApplet70.SignatureGenerator70 {
         /// <returns>false when failure</returns>
         public bool setSignatureFilter(int x) {
             imgSigLayer.setBioFilter(x);
-            imgSigLayer.attibuttes.setSignatureFilter(imgSigLayer.getBioFilterID());
+            imgSigLayer.attibuttes.setSignatureFilter(x);
             return true;
         }
 

@@ -59,7 +59,7 @@ namespace Peldador.TransApplet70.NeuralNet70 {
 				}
 				//for segmentation
 				//full frame
-				sl_gdSeg = new Peldador.PolyApplet70.GlobalData();
+				if (sl_gdSeg == null) sl_gdSeg = new Peldador.PolyApplet70.GlobalData(); // the four values below are all SymLow reads
 				sl_gdSeg.bm_SymStart = 0;
 				sl_gdSeg.bm_SymEnd = abm.getNeuronW() * abm.getNeuronH() - 1;
 				sl_gdSeg.bm_SymxDim = abm.getNeuronW();

@@ -329,7 +329,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 		
 		
 
-		private void outputRecord(string matchingDir, string matchingFileName, 
+		internal void outputRecord(string matchingDir, string matchingFileName, 
 		string matchingID, long matchingScore, string x, string y, string w, string h)
 		{
 			out63.addImagePath(matchingDir);

@@ -311,15 +311,7 @@ namespace ImageFinder70
         /// Every filter's settings come back into the parameter bag.
         internal bool parametersFromFilters()
         {
-            Peldador.TransApplet70.TransAppletParameters.TranaAppletParameters p = script.tranAppletPara;
-            return p.getPreProcessingFilterData(script.imagePreProcessingFilter)
-                & p.getImageProcessingFilterData(script.imageProcessingFilter)
-                & p.getReductionFilterData(script.reductionFilter)
-                & p.getSignatureFilterData(script.signatureFilter)
-                & p.getUnsupervisedFilterData(script.unsupervisedFilter)
-                & p.getBioFilterData(script.bioFilter)
-                & p.getNeuralFilterData(script.neuralFilter)
-                & p.getNeuralNetData(script.neuralNetFilter);
+            return script.batch70.getCurrentParameters();
         }
     }
 }

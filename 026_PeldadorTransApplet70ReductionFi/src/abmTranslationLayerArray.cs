@@ -126,9 +126,9 @@ namespace Peldador.TransApplet70.ReductionFilter70
                         {
                             for (int l2 = 0; l2 < i; l2++)
                             {
-                                total += (pixels[(m * i + l1) * w + n * i + l2] >> 16) & 0xff;
                                 int pixel = pixels[(m * i + l1) * w + n * i + l2];
                                 int r = (pixel >> 16) & 0xff;
+                                total += r;
                                 if (r != 255)
                                     count++;
                             }
@@ -282,9 +282,9 @@ namespace Peldador.TransApplet70.ReductionFilter70
                         {
                             for (int l2 = 0; l2 < (int)scaling_factor; l2++)
                             {
-                                total += (pixels[((int)(m * scaling_factor) + l1) * w + (int)(n * scaling_factor) + l2] >> 16) & 0xff;
                                 int pixel = pixels[((int)(m * scaling_factor) + l1) * w + (int)(n * scaling_factor) + l2];
                                 int r = (pixel >> 16) & 0xff;
+                                total += r;
                                 if (r != 255)
                                     count++;
                             }
@@ -455,10 +455,9 @@ namespace Peldador.TransApplet70.ReductionFilter70
                         {
                             for (int l2 = 0; l2 < i; l2++)
                             {
-                                total += (pixels[(m * i + l1) * w + n * i + l2] >> 16) & 0xff;
-
                                 int pixel = pixels[(m * i + l1) * w + n * i + l2];
                                 int r = (pixel >> 16) & 0xff;
+                                total += r;
                                 if (r != 255)
                                     count++;
                             }

@@ -59,7 +59,7 @@ namespace Peldador.TransApplet70.VideoInput70
     {
       videoToImagesDir=s;
       if(videoFileStatus && framesDir!=videoToImagesDir) {
-        videoFileStatus=splitVideo();
+        videoFileStatus=moveFrames();
       }
     }
 
@@ -90,10 +90,7 @@ namespace Peldador.TransApplet70.VideoInput70
       framesDir=null;
       numberOfFrames=0;
       try {
-        Directory.CreateDirectory(videoToImagesDir);
-        foreach(string s in Directory.GetFiles(videoToImagesDir, framePrefix+"*.bmp")) {
-          File.Delete(s);
-        }
+        clearFrames();
         ProcessStartInfo psi=new ProcessStartInfo("ffmpeg",
           "-v error -y -i \""+videoFile+"\" -start_number 0 \""+
           Path.Combine(videoToImagesDir, framePrefix+"%06d.bmp")+"\"");
@@ -116,6 +113,33 @@ namespace Peldador.TransApplet70.VideoInput70
       framesDir=videoToImagesDir;
       message="Video file: "+videoFile+", frames: "+numberOfFrames+"\n";
       return true;
+    }
+
+    // the frames already split go into the new VideoToImages folder: the video is decoded once
+    bool moveFrames() 
+    {
+      try {
+        clearFrames();
+        foreach(string s in Directory.GetFiles(framesDir, framePrefix+"*.bmp")) {
+          File.Move(s, Path.Combine(videoToImagesDir, Path.GetFileName(s)));
+        }
+      } catch (Exception ex) {
+        message="Cannot move the video images: "+ex.Message+"\n";
+        framesDir=null;
+        numberOfFrames=0;
+        return false;
+      }
+      framesDir=videoToImagesDir;
+      return true;
+    }
+
+    // the VideoToImages folder, made if need be, without the frames of an earlier video
+    void clearFrames() 
+    {
+      Directory.CreateDirectory(videoToImagesDir);
+      foreach(string s in Directory.GetFiles(videoToImagesDir, framePrefix+"*.bmp")) {
+        File.Delete(s);
+      }
     }
   }
 }

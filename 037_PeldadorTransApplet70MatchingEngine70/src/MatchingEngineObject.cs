@@ -128,14 +128,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 			int score=abmbiln.meLayer.abmbilnsc.getScore(x, y, radius);
 			if(score<abmbiln.getThreshold()){return false;}
 
-			out63.addImagePath(y.getDir());
-			out63.addImageName(y.getFileName());
-			out63.addImageID(y.getID());
-			out63.addScore(""+ score);
-			out63.addX(y.getImageX());
-			out63.addY(y.getImageY());
-			out63.addW(y.getImageW());
-			out63.addH(y.getImageH());
+			outputRecord(y.getDir(), y.getFileName(), y.getID(), score, y.getImageX(), y.getImageY(), y.getImageW(), y.getImageH());
 
 			appendText(y.getID()+" "+y.getFileName()+"\n"+score+"\n");
 			return true;
