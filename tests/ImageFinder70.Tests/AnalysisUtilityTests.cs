@@ -26,17 +26,10 @@ namespace ImageFinder70.Tests
 
         static string P(string dir, string name) { return Path.Combine(dir, name); }
 
-        static string NewDir()
-        {
-            string d = Path.Combine(Path.GetTempPath(), "if70_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(d);
-            return d;
-        }
-
         // writes b1.txt and match.txt, runs the job on a new Analysis, returns its window text
         static string RunAnalysis(string nl, Func<Analysis, string, string, bool> job)
         {
-            string d = NewDir();
+            string d = StartTests.NewDir("if70_");
             try
             {
                 string b1 = P(d, "b1.txt"), match = P(d, "match.txt");
@@ -92,7 +85,7 @@ namespace ImageFinder70.Tests
         [Fact]
         public void IdentificationNamesTheBestOtherImageOfEveryBlockAndSkipsTheTotals()
         {
-            string d = NewDir();
+            string d = StartTests.NewDir("if70_");
             try
             {
                 string b1 = P(d, "b1.txt"), output = P(d, "out.txt");
@@ -112,7 +105,7 @@ namespace ImageFinder70.Tests
         {
             RichTextBox r = new RichTextBox();
             Analysis a = new Analysis(r);
-            string d = NewDir();
+            string d = StartTests.NewDir("if70_");
             try
             {
                 string b1 = P(d, "b1.txt"), match = P(d, "match.txt");
@@ -130,7 +123,7 @@ namespace ImageFinder70.Tests
         [Fact]
         public void CheckMatchShowsEachGroundTruthPairAndReportsMissingImages()
         {
-            string d = NewDir();
+            string d = StartTests.NewDir("if70_");
             RichTextBox r = new RichTextBox();
             PictureBox p1 = new PictureBox(), p2 = new PictureBox();
             try
@@ -162,7 +155,7 @@ namespace ImageFinder70.Tests
         [Fact]
         public void CheckMatchThresholdMatchesAnalysis()
         {
-            string d = NewDir();
+            string d = StartTests.NewDir("if70_");
             try
             {
                 string b1 = P(d, "b1.txt"), match = P(d, "match.txt");

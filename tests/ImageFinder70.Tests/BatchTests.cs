@@ -16,8 +16,7 @@ namespace ImageFinder70.Tests
 
         public BatchTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "batch70" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            dir = StartTests.NewDir("batch70");
             // the data folder as shipped: job 1's files and a1 exist, empty
             foreach (string f in new string[] { "abm70", "bf70", "nf70", "tp70", "a1" })
                 File.WriteAllText(Path.Combine(dir, f + ".txt"), "");

@@ -89,8 +89,7 @@ namespace ImageFinder70.Tests
         [Fact]
         public void FileAndSegmentAreClassified()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "ColorTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = StartTests.NewDir("ColorTests");
             try
             {
                 string f = Path.Combine(dir, "ad.png");

@@ -15,13 +15,6 @@ namespace ImageFinder70.Tests
 {
     public class ImagingTests
     {
-        static string TempDir()
-        {
-            string d = Path.Combine(Path.GetTempPath(), "h4img_" + Path.GetRandomFileName());
-            Directory.CreateDirectory(d);
-            return d;
-        }
-
         // job: pre-processing pipeline (skip empty space)
         [Fact]
         public void PreProcessingSkipsEmptySpaceAroundAFramedObject()
@@ -148,7 +141,7 @@ namespace ImageFinder70.Tests
         [Fact]
         public void TrackingRecordsTheLargestObjectOfEachFile()
         {
-            string d = TempDir();
+            string d = StartTests.NewDir("h4img_");
             string f1 = Path.Combine(d, "a.png"), f2 = Path.Combine(d, "b.png");
             Bitmap b1 = StartTests.Draw(400, 200, new Rectangle(40, 40, 80, 80));
             using (Graphics g = Graphics.FromImage(b1)) g.FillRectangle(Brushes.Black, 300, 20, 20, 20);

@@ -18,8 +18,7 @@ namespace ImageFinder70.Tests
 
         public InputTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "InputTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            dir = StartTests.NewDir("InputTests_");
         }
 
         public void Dispose()

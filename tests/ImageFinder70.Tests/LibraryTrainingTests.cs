@@ -24,8 +24,7 @@ namespace ImageFinder70.Tests
 
         public LibraryTrainingTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "lib5." + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            dir = StartTests.NewDir("lib5.");
         }
 
         public void Dispose()

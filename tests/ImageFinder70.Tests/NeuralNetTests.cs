@@ -25,8 +25,7 @@ namespace ImageFinder70.Tests
         // as Dos70 builds it; the BioFilter and the Neural Filter are set to bypass, as a user who trains neither
         public NeuralNetTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "nn9." + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            dir = StartTests.NewDir("nn9.");
             Peldador.TransApplet70.ImagePacket70.ImagePacket70 ip = new Peldador.TransApplet70.ImagePacket70.ImagePacket70();
             Peldador.TransApplet70.ReductionFilter70.ReductionFilter70 rd = new Peldador.TransApplet70.ReductionFilter70.ReductionFilter70();
             ImageSignatureFilter sf = new ImageSignatureFilter(rtb, ip,

@@ -12,7 +12,7 @@ namespace ImageFinder70.Tests
 {
     public class SignatureTests
     {
-        static ImageSignatureFilter NewFilter()
+        internal static ImageSignatureFilter NewFilter()
         {
             RichTextBox display = new RichTextBox();
             return new ImageSignatureFilter(display, new Packet(),
@@ -65,8 +65,7 @@ namespace ImageFinder70.Tests
             ImageSignatureFilter f = NewFilter();
             Bitmap a = StartTests.Draw(120, 90, new Rectangle(10, 20, 40, 50));
             Bitmap b = StartTests.Draw(120, 90, new Rectangle(60, 10, 50, 30));
-            string dir = Path.Combine(Path.GetTempPath(), "sig" + System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = StartTests.NewDir("sig");
             string path = Path.Combine(dir, "key1.bmp");
             a.Save(path, ImageFormat.Bmp);
             try

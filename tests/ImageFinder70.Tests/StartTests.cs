@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.IO;
 using Xunit;
 using Peldador.TransApplet70.ReductionFilter70;
 
@@ -18,6 +20,13 @@ namespace ImageFinder70.Tests
                 g.FillRectangle(Brushes.Black, dark);
             }
             return b;
+        }
+
+        internal static string NewDir(string prefix)
+        {
+            string d = Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(d);
+            return d;
         }
 
         [Fact]

@@ -36,12 +36,8 @@ namespace ImageFinder70.Tests
 
         public TrainedFilterTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "tf8." + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            sf = new ImageSignatureFilter(rtb, new Peldador.TransApplet70.ImagePacket70.ImagePacket70(),
-                new Peldador.TransApplet70.ImagePreProcessing70.ImagePreProcessing70(rtb),
-                new Peldador.TransApplet70.ImageProcessing70.ImageProcessing70(),
-                new Peldador.TransApplet70.ReductionFilter70.ReductionFilter70());
+            dir = StartTests.NewDir("tf8.");
+            sf = SignatureTests.NewFilter();
             // as Dos70 joins them: the Neural Filter shares the BioFilter's training
             bf = new BioFilter(sf, rtb);
             nf = new NeuralFilter(sf, bf, rtb);

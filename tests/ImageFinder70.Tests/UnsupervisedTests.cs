@@ -23,12 +23,8 @@ namespace ImageFinder70.Tests
         public UnsupervisedTests()
         {
             // a dot in the folder name: the .htm/.html of N:N must still go beside b1
-            dir = Path.Combine(Path.GetTempPath(), "us7." + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            sf = new ImageSignatureFilter(rtb, new Peldador.TransApplet70.ImagePacket70.ImagePacket70(),
-                new Peldador.TransApplet70.ImagePreProcessing70.ImagePreProcessing70(rtb),
-                new Peldador.TransApplet70.ImageProcessing70.ImageProcessing70(),
-                new Peldador.TransApplet70.ReductionFilter70.ReductionFilter70());
+            dir = StartTests.NewDir("us7.");
+            sf = SignatureTests.NewFilter();
             uf = new UnsupervisedFilter(sf, rtb);
         }
 
