@@ -38,6 +38,8 @@ namespace Peldador.TransApplet70.Analysis70
             try
             {
                 M = x.Length + 2;
+                if (t.Length < M)
+                    System.Array.Resize(ref t, M);
                 for (int i = 0; i < M - 2; i++)
                     t[i] = x[i];
             }
