@@ -201,7 +201,7 @@ namespace Peldador.TransApplet70.Analysis70
                 i = 0;
 
                 // state: 0 = read; 1 = blank
-                state = 0;
+                state = 1;
 
                 j = 0;
                 for (int k = 0; k < lines.Length; k++)
@@ -255,7 +255,7 @@ namespace Peldador.TransApplet70.Analysis70
                 }
 
                 i = 0;
-                int state = 0;
+                int state = 1;
                 int offset = 0;
                 int j = 0;
                 int k = 0;

@@ -208,7 +208,7 @@ namespace Peldador.TransApplet70.Utility70
 			{
 				blockCount=new int[N];
 				int ii=0;
-				int state=0;
+				int state=1;
 				int countBlock=0;
 				for (int i=0;i<lines.Length;i++)
 				{
@@ -264,7 +264,7 @@ namespace Peldador.TransApplet70.Utility70
 				for (ii=0;ii<N;ii++)
 					blocks[ii]=new string[blockCount[ii]];
 				int countedLine=0;
-				int state=0;
+				int state=1;
 				int jj=0;
 				ii=0;
 				int kk=0;

@@ -26,14 +26,14 @@ namespace ImageFinder70.Tests
 
         static string P(string dir, string name) { return Path.Combine(dir, name); }
 
-        // writes b1.txt and match.txt, runs the job on a new Analysis, returns its window text
-        static string RunAnalysis(string nl, Func<Analysis, string, string, bool> job)
+        // writes b1.txt (after lead) and match.txt, runs the job on a new Analysis, returns its window text
+        static string RunAnalysis(string nl, Func<Analysis, string, string, bool> job, string lead = "")
         {
             string d = StartTests.NewDir("if70_");
             try
             {
                 string b1 = P(d, "b1.txt"), match = P(d, "match.txt");
-                File.WriteAllText(b1, B1(d, nl));
+                File.WriteAllText(b1, lead + B1(d, nl));
                 File.WriteAllText(match, Match.Replace("\n", nl));
                 RichTextBox r = new RichTextBox();
                 Assert.True(job(new Analysis(r), b1, match));
@@ -50,11 +50,12 @@ namespace ImageFinder70.Tests
         }
 
         [Theory]
-        [InlineData("\n")]
-        [InlineData("\r\n")]
-        public void CheckCountsGroundTruthHitsInLfAndCrlfFiles(string nl)
+        [InlineData("\n", "")]
+        [InlineData("\r\n", "")]
+        [InlineData("\n", "\n")]
+        public void CheckCountsGroundTruthHitsInLfAndCrlfFilesAndAfterABlankFirstLine(string nl, string lead)
         {
-            string t = RunAnalysis(nl, (a, b1, m) => a.check(b1, m));
+            string t = RunAnalysis(nl, (a, b1, m) => a.check(b1, m), lead);
             Assert.Contains("Blocks = 3", t);
             Assert.Contains("Total matches = 2", t);
         }
@@ -69,6 +70,7 @@ namespace ImageFinder70.Tests
             string missing = After(t, "***** Missing List *****");
             // C.JPG-d.jpg was found, so only e-a is missing
             Assert.Equal("0\te.jpg\ta.jpg", missing.Trim());
+            Assert.Contains("Total matches = 2", RunAnalysis("\n", (a, b1, m) => a.report(b1, m), "\n"));
         }
 
         [Fact]
