@@ -86,6 +86,7 @@ namespace Peldador.TransApplet70.Analysis70
 			{
 				if (sbFile[j] == '\n') { i++; }
 			}
+			if (Length > 0 && sbFile[Length-1] != '\n') { i++; }
 			if (canPrint)
 			{
 				appendText("Character = "+Length+"\n");
@@ -120,6 +121,10 @@ namespace Peldador.TransApplet70.Analysis70
 						i = 0;
 					}
 				} // end of for statement
+				if (k < NumOfLine && i > 0)
+				{
+					lines[k] = new String(tempChar,0,(tempChar[i-1] == '\r') ? i-1 : i);
+				}
 				// RAM cleaning
 				tempChar = null;
 				sbFile = null;
@@ -201,7 +206,7 @@ namespace Peldador.TransApplet70.Analysis70
 			{
 				blockCount = new int[N];
 				i = 0;
-				state = 0; // 0->is blank by before
+				state = 1; // 1->is blank by before
 				j = 0;
 				k = 0;
 				for (int m=0;m< lines.Length;m++)
@@ -261,7 +266,7 @@ namespace Peldador.TransApplet70.Analysis70
 					blocks[i] = new string[blockCount[i]];
 				}
 
-				j = 0; state = 0; l = 0;
+				j = 0; state = 1; l = 0;
 				for (i = 0, k = 0;i < lines.Length;i++)
 				{
 					if (!isBlank(lines[i]))
@@ -971,13 +976,16 @@ namespace Peldador.TransApplet70.Analysis70
 				s = input.ReadLine();
 				s1 = s.Trim();
 				M = int.Parse(s1);
+				bound = new int[M];
+				bound_percent = new int[M];
+				bound_type = new int[M];
 				x = new abmBioLayerBioTemplate(M);
 				y = new abmBioLayerBioTemplateArray(N,M);
 			} 
 			catch
 			{
 				appendText("Error during read from file\n");
-				return true;
+				return false;
 			}
 			return true;
 		}
