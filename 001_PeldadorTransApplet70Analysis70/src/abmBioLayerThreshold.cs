@@ -232,7 +232,7 @@ namespace Peldador.TransApplet70.Analysis70
             {
                 blockCount = new int[N];
                 sizeCount = 0;
-                numBlank = 0;
+                numBlank = 1;
                 k = 0;
                 for (int i = 0; i < lines.Length; i++)
                 {
@@ -281,7 +281,7 @@ namespace Peldador.TransApplet70.Analysis70
                 int i;
                 for (i = 0; i < N; ++i)
                     blocks[i] = new string[blockCount[i]];
-                numBlank = 0;
+                numBlank = 1;
                 sizeCount = 0;
                 k = 0;
                 i = 0; // position in the block
