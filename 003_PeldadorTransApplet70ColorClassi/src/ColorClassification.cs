@@ -76,6 +76,8 @@ namespace Peldador.TransApplet70.ColorClassification70
       catch (Exception e1)
       {       
         appendText(e1.ToString() + "\n");
+        currentColor = -1;
+        return -1;
       }
 
       return getColor();
@@ -102,6 +104,8 @@ namespace Peldador.TransApplet70.ColorClassification70
       catch (Exception e1)
       {       
         appendText(e1.ToString() + "\n");
+        currentColor = -1;
+        return -1;
       }
 
       return getColor();
@@ -131,6 +135,8 @@ namespace Peldador.TransApplet70.ColorClassification70
       catch (Exception e1)
       {       
         appendText(e1.ToString() + "\n");
+        currentColor = -1;
+        return -1;
       }
       return getColor();
     }
