@@ -95,7 +95,7 @@ namespace Peldador.TransApplet70.ColorClassification70
 			lightgreen = theArray[startIndex + 21];
 			lightblue = theArray[startIndex + 22];
 			
-			yellow = theArray[40];
+			yellow = theArray[startIndex + 40];
 			grey = theArray[startIndex + 12];
 			
 			theInternalCode = 0;
