@@ -154,7 +154,7 @@ namespace Peldador.TransApplet70.ColorClassification70
         int rb = Color_B[i];
         if(rr > 0 || rg > 0 || rb > 0) 
         {
-          if(Math.Abs(TwoC_Hue_B[i] - avgR) < a.TwocolorCutOff)
+          if(Math.Abs(Color_H[i] - avgR) < a.TwocolorCutOff)
           {
             TwoC_Hue_R[i]      = rr;
             TwoC_Hue_G[i]      = rg;
@@ -383,9 +383,18 @@ namespace Peldador.TransApplet70.ColorClassification70
       int avn_B = avkk_B - avc_B;
       int avn   = ( avn_R + avn_G + avn_B) /3;
       int ss = avgGray + avc + avn;
-      a.Population2 = avc * 100 / ss;
-      a.Population2No2  = avn * 100 / ss;
-      a.Population2Grey = avgGray * 100 / ss;
+      if(ss > 0)
+      {
+        a.Population2 = avc * 100 / ss;
+        a.Population2No2  = avn * 100 / ss;
+        a.Population2Grey = avgGray * 100 / ss;
+      }
+      else 
+      {
+        a.Population2 = -1;
+        a.Population2No2 = -1;
+        a.Population2Grey = -1;
+      }
     }
 
 
