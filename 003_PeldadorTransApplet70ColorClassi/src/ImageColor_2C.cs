@@ -226,7 +226,7 @@ namespace Peldador.TransApplet70.ColorClassification70
 
         internal bool maybe2Color_step1(int threshold)
         {
-            if (imageColor.grey > 60) return true;
+            if (imageColor.grey > threshold) return true;
             return false;
         }
 
