@@ -28,7 +28,7 @@ namespace Peldador.TransApplet70.ColorClassification70
 
 
             //判断颜色到底是不是灰色
-            if (this.isGrey(r, g, b) == true) return false;
+            if (this.isGrey(r, g, b) == true && this.isWhite(r, g, b) == false) return false;
 
             Color cl = Color.AliceBlue;
             if (Math.Abs(r - cl.R) < cutOff && Math.Abs(g - cl.G) < cutOff && Math.Abs(b - cl.B) < cutOff) return true;
@@ -77,7 +77,7 @@ namespace Peldador.TransApplet70.ColorClassification70
 
 
             //判断颜色到底是不是灰色
-            if (this.isGrey(r, g, b) == true) return false;
+            if (this.isGrey(r, g, b) == true && this.isWhite(r, g, b) == false) return false;
 
             Color cl = Color.Azure;
             if (Math.Abs(r - cl.R) < cutOff && Math.Abs(g - cl.G) < cutOff && Math.Abs(b - cl.B) < cutOff) return true;
@@ -113,7 +113,7 @@ namespace Peldador.TransApplet70.ColorClassification70
 
 
             //判断颜色到底是不是灰色
-            if (this.isGrey(r, g, b) == true) return false;
+            if (this.isGrey(r, g, b) == true && this.isBlack(r, g, b) == false) return false;
 
             Color cl = Color.Black;
             if (Math.Abs(r - cl.R) < cutOff && Math.Abs(g - cl.G) < cutOff && Math.Abs(b - cl.B) < cutOff) return true;
@@ -316,8 +316,8 @@ namespace Peldador.TransApplet70.ColorClassification70
         {
 
 
-            //判断颜色到底是不是灰色
-            if (this.isGrey(r, g, b) == true) return false;
+            //判断颜色是不是白色或黑色
+            if (this.isWhite(r, g, b) == true || this.isBlack(r, g, b) == true) return false;
 
             Color cl = Color.DarkGray;
             if (Math.Abs(r - cl.R) < cutOff && Math.Abs(g - cl.G) < cutOff && Math.Abs(b - cl.B) < cutOff) return true;
