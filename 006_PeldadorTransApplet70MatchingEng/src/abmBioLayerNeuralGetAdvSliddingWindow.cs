@@ -415,6 +415,8 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
 				{
 					int xx = advSWArray[i][0];
 					int yy = advSWArray[i][k]*(100+p.iNeuralFilterPercent)/100;
+					if(xx <= 0)
+						continue;
 					p.abmtga_Scaled.set(k, xx,yy);
 					
 					int xx1 = advSWArray_percent[i][0];
