@@ -520,6 +520,7 @@ namespace Peldador.TransApplet70.SignatureGenerator70 {
 
             } catch (Exception ex) {
                 abmbilb.generator.msg.appendText(ex + "\n");
+                return null;
             }
 
             return retArray;
@@ -1315,7 +1316,7 @@ namespace Peldador.TransApplet70.SignatureGenerator70 {
 
         internal bool step5_signature() {
             localTemplate = layer.getTemplate();
-            return true;
+            return localTemplate != null;
 
         }
 
