@@ -124,6 +124,7 @@ namespace Peldador.TransApplet70.NeuralFilter70
 			}
 			catch 
 			{
+				if(img1!=null) img1.Dispose();
 				appendLine("Invalid input image paths!\n");
 				return new Results_1N.Results_1N();
 			}
@@ -134,7 +135,10 @@ namespace Peldador.TransApplet70.NeuralFilter70
 			string localFileName=basic.getFileName(path2);
 			string localID=basic.getIDFromFileName(localFileName);		
 
-			return findMatch11(img1, img2, localDir, localFileName, localID);
+			try
+			{ return findMatch11(img1, img2, localDir, localFileName, localID); }
+			finally
+			{ img1.Dispose(); img2.Dispose(); }
 		}
 
 
@@ -233,7 +237,10 @@ namespace Peldador.TransApplet70.NeuralFilter70
 			string localFileName=basic.getFileName(keyPath);
 			string localID=basic.getIDFromFileName(localFileName);		
 
-			return findMatch1N (keyImage, localDir, localFileName, localID, a1File, b1File);
+			try
+			{ return findMatch1N (keyImage, localDir, localFileName, localID, a1File, b1File); }
+			finally
+			{ keyImage.Dispose(); }
 
 		}
 

@@ -89,7 +89,8 @@ namespace Peldador.TransApplet70.NeuralNet70
 			try{ img1 = new Bitmap( sPath ); }
 			catch{ appendText( "Invalid input image paths!\n" ); return new Peldador.TransApplet70.Results_1N.Results_1N( ); }
 		
-			return findMatch11( img1 );
+			try{ return findMatch11( img1 ); }
+			finally{ img1.Dispose( ); }
 		}
 
 		private void test( String[] sDir )

@@ -652,11 +652,20 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
             }
             catch (Exception e)
             {
+                b1.Dispose();
                 this.appendLine(e.ToString());
                 return -2;
             }
 
-            return runDiagonosis(b1, b2);
+            try
+            {
+                return runDiagonosis(b1, b2);
+            }
+            finally
+            {
+                b1.Dispose();
+                b2.Dispose();
+            }
         }
         private int runDiagonosis(ImageSignature70.ImageSignature i1, ImageSignature70.ImageSignature i2)
         {
