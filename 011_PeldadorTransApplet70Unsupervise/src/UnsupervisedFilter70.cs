@@ -172,6 +172,8 @@ namespace Peldador.TransApplet70.UnsupervisedFilter70
 			}
 			catch
 			{
+				if (bm1 != null)
+					bm1.Dispose();
 				appendText("Invalid input image paths!\n");
 				return new Results_1N.Results_1N();
 			}			
@@ -180,7 +182,15 @@ namespace Peldador.TransApplet70.UnsupervisedFilter70
 			string fileName = basic.getFileName(path2);
 			string ID = basic.getIDFromFileName(fileName);		
 
-			return findMatch11(bm1, bm2, dir, fileName, ID);
+			try
+			{
+				return findMatch11(bm1, bm2, dir, fileName, ID);
+			}
+			finally
+			{
+				bm1.Dispose();
+				bm2.Dispose();
+			}
 		}
 		
 		public Results_1N.Results_1N findMatch1N (ImageSignature70.ImageSignature sig, string a1File, string b1File)
@@ -246,7 +256,14 @@ namespace Peldador.TransApplet70.UnsupervisedFilter70
 			string fileName = basic.getFileName(keyPath);
 			string ID = basic.getIDFromFileName(fileName);
 
-			return findMatch1N(bm, dir,fileName,ID, a1File, b1File) ;
+			try
+			{
+				return findMatch1N(bm, dir,fileName,ID, a1File, b1File) ;
+			}
+			finally
+			{
+				bm.Dispose();
+			}
 
 		}
 
