@@ -137,6 +137,7 @@ namespace Peldador.TransApplet70.TrackingAuto70
 			System.Drawing.Bitmap fulltempimage=new System.Drawing.Bitmap(System.IO.Path.Combine(localDir, localFileName));
 			a.ott70.addWidth("" + fulltempimage.Width);
 			a.ott70.addHeight("" + fulltempimage.Height);
+			fulltempimage.Dispose();
 			
 			for(int i=0;i<count&&i<numToPrint;i++)
 			{
@@ -192,6 +193,7 @@ namespace Peldador.TransApplet70.TrackingAuto70
 				if(!status1) break;
 
 				status1=this.counting(tempImage,tempDir,tempFileName);
+				tempImage.Dispose();
 			}
 			
 			return true;
