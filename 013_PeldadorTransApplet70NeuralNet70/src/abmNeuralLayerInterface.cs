@@ -310,6 +310,10 @@ namespace Peldador.TransApplet70.NeuralNet70 {
 		}
 
 		private int makeTrainPositionSegSegLocator(int[] Imgarray, int new_h, int new_w) {
+			//for full image
+			if (p.abmnlabmdata.xw == 0 || p.abmnlabmdata.yh == 0) {
+				return makeTrainPositionSegLocator(Imgarray, new_h, new_w);
+			}
 
 			int eventCount = 0;
 			try {
