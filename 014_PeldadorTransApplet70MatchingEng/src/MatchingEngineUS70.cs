@@ -547,7 +547,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
         }
         internal int getScore(ImageLibrary70.abmBioLayerBioTemplate c1, ImageLibrary70.abmBioLayerBioTemplate c2, int percent)
         {
-            M = c1.getData().Length;
+            M = Math.Min(c1.getData().Length, c2.getData().Length);
             int[] bound = new int[M];
             int d1, d2;
             for (int i = 0; i < M; i++)
