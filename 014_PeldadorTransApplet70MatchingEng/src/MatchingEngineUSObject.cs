@@ -464,8 +464,6 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 		y1=me.imgLib.get1();
 				
 		y=a1_lib.get1();
-		int N=y.getN();
-		int M=y1.getN();
 		
 				
 		if(y==null)
@@ -475,6 +473,9 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 		if(y1==null)
 		{appendText("Input file fails! \n");
 		return false;}
+		
+		int N=y.getN();
+		int M=y1.getN();
 		
 		if(canPrint)appendText("2. Lib: "+y.getN()+"\n");
 		
@@ -498,7 +499,7 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 			count=0;
 					appendText1((x).getDir()+x.getFileName()
 					+
-					Convert.ToChar(Convert.ToByte(30+i/100))+"\n");
+					Convert.ToChar(30+i/100)+"\n");
 			for(int j=0; j<M; j++)
 			{
 			abmBioLayerBioTemplate z=y1.get(j);
