@@ -85,11 +85,11 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 			if(debug){appendText("2. test both array.\n");}
 			
 			a1_list=a1_lib.getList();
-			int a1N=(int)a1_list.getN();
+			int a1N=a1_list==null?0:(int)a1_list.getN();
 			if(debug)appendText("Array1: "+a1N+"\n");
 
 			a2_list=a2_lib.getList();
-			int a2N=(int)a2_list.getN();
+			int a2N=a2_list==null?0:(int)a2_list.getN();
 			if(debug)appendText("Array1: "+a2N+"\n");
 					
 			bb=testBothArray_2007();
@@ -344,11 +344,11 @@ namespace Peldador.TransApplet70.MatchingEngineUS70
 			
 			if(debug){appendText("2. test both array.\n");}
 			a1_y=a1_lib.get1();
-			int a1N=a1_y.getN();
+			int a1N=a1_y==null?0:a1_y.getN();
 			if(debug)appendText("Array1: "+a1N+"\n");
 
 			a2_y=a2_lib.get1();
-			int a2N=a2_y.getN();
+			int a2N=a2_y==null?0:a2_y.getN();
 			if(debug)appendText("Array1: "+a2N+"\n");
 					
 			bb=testBothArray();
