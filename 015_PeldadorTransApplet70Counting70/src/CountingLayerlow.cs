@@ -228,7 +228,7 @@ public class CountingLayerlow : CountingLayerData
 		{
 			nObject = 0;
 			maxSize = 0;
-			minSize = 10000;
+			minSize = 0;
 			avgSize = 0;
 			for (int blobIndex = 0; blobIndex <= theCount; blobIndex++)
 			{
@@ -236,7 +236,7 @@ public class CountingLayerlow : CountingLayerData
 				{
 					nObject++;
 					maxSize = Math.Max(maxSize, sizeArray[blobIndex]);
-					minSize = Math.Min(minSize, sizeArray[blobIndex]);
+					minSize = (nObject == 1) ? sizeArray[blobIndex] : Math.Min(minSize, sizeArray[blobIndex]);
 					avgSize = avgSize + sizeArray[blobIndex];
 					if (sizeArray[blobIndex] > 0)
 					{
@@ -591,7 +591,7 @@ public class CountingLayerlow : CountingLayerData
 		appendText("Max Area = " + maxSize + "\n");
 		appendText("Min Area = " + minSize + "\n");
 		appendText("Avg Area = " + avgSize + "\n");
-		appendText("Total = " + avgSize + "\n");
+		appendText("Total = " + area + "\n");
 		appendText("x range = [0, " + new_w + ")\n");
 		appendText("y range = [0, " + new_h + ")\n");
 		appendText("ID\tArea\tX\tY\tLength\n");

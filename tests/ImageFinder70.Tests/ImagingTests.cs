@@ -135,6 +135,11 @@ namespace ImageFinder70.Tests
             Assert.Equal(14, ct.getY()[0]);   // cells 5..24
             Assert.Equal(59, ct.getX()[1]);   // cells 50..69
             Assert.True(ct.getPerimeter()[0] > 0);
+            Assert.Equal(area[2], ct.getMinArea());
+            // a page with nothing on it: no objects, no smallest area
+            Assert.True(ct.setInput(StartTests.Draw(400, 400, Rectangle.Empty)));
+            Assert.Equal(0, ct.getCount());
+            Assert.Equal(0, ct.getMinArea());
         }
 
         // job: tracking the largest blob through a file list
