@@ -149,7 +149,7 @@ namespace Peldador.TransApplet70.ImageLibrary70
 					if (x.get(0) > 0) 
 					{
 						bk_N1++;
-						step2_outputRecord(x, N, M); 
+						if (step2_outputRecord(x, N, M) == false) return false;
 					}
 				}
 			}
