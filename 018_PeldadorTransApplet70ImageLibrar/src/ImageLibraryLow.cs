@@ -1000,12 +1000,17 @@ namespace Peldador.TransApplet70.ImageLibrary70
 		{					
 			N1=int.Parse(input.ReadLine().Trim());
 			M1=int.Parse(input.ReadLine().Trim())-7;
-			if(N==0)
+			if(N1==0)
 				return true;
 			if(M != M1)
 			{
 				appendText("Second library file has different type of signatures!\n");
 				return false;
+			}
+			if(sts==null)
+			{
+				x=new abmBioLayerBioTemplate(M);
+				sts = new StringToSignature(M);
 			}
 		}
 		catch

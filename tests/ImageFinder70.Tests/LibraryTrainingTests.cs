@@ -115,6 +115,11 @@ namespace ImageFinder70.Tests
             string outLib = Path.Combine(dir, "merged.txt");
             Assert.True(lib.mergeLibrary(Library("l1.txt", Rec[0]), Library("l2.txt", Rec[1], Rec[2]), outLib));
             Assert.Equal(new[] { "3", "12", Rec[0], Rec[1], Rec[2] }, Lines(outLib));
+            // a library with no signatures yet takes in the other one
+            string empty = Path.Combine(dir, "empty.txt");
+            File.WriteAllText(empty, "0\n12\n");
+            Assert.True(new ImageLibrary(rtb).mergeLibrary(empty, Library("l2.txt", Rec[1], Rec[2]), outLib));
+            Assert.Equal(new[] { "2", "12", Rec[1], Rec[2] }, Lines(outLib));
             // a library of another signature size is refused
             Assert.False(lib.addLibrary(Library("l3.txt", "1\t2\t/img/\te.jpg\te\t0\t0\t0\t0")));
         }
