@@ -51,7 +51,7 @@ namespace Peldador.PolyApplet70
 
 		public NNResults match11(char[] matchArray)
 		{
-			return abmMatching.match11(matchArray);
+			return abmMatching.match11((char[])matchArray.Clone());
 		}
 
 		public bool minRequirement(int x)
