@@ -626,7 +626,7 @@ this.gd = gd;
 
 		 }
 
-		if (i>= (gd.bm_SymStart + ymin)) {//set translation non-symmetry pattern
+		if (ptoy(i) >= ymin) {//set translation non-symmetry pattern
 
 		ptox1= ptox(i);
 
@@ -734,7 +734,7 @@ this.gd = gd;
 
 		    }
 
-		    if (i>= (gd.bm_SymStart + ymin)) {//set symmetry
+		    if (ptox(i) >= xmin && ptoy(i) >= ymin) {//set symmetry
 
 				ptox1= ptox(i);
 
