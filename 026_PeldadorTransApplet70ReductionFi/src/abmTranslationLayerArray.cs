@@ -688,6 +688,8 @@ namespace Peldador.TransApplet70.ReductionFilter70
             int h;
 
             GetPixelsOriginal();
+            if (abmtrl.getImage() == null || pixels == null)
+                return;
             w = abmtrl.getImage().Width;
             h = abmtrl.getImage().Height;
 
