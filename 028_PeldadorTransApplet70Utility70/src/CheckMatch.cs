@@ -128,10 +128,10 @@ public class CheckMatch
         setText("Checking " + matchDotTextFile + "...\n");
 
 
-        abmBioLayerCheck a = new abmBioLayerCheck(this);
-        a.run(matchDotTextFile);
+        abms2c = new abmBioLayerCheck(this);
+        abms2c.run(matchDotTextFile);
         // clean it up
-        a = null;
+        abms2c = null;
     }
     public bool getThreshold(String outputFile,String answerFile)
     {
