@@ -98,6 +98,8 @@ namespace Peldador.TransApplet70.Utility70
 				if (sbFile[ii]=='\n')
 					NumOfLine++;
 			}
+			if (charCount>0 && sbFile[charCount-1]!='\n')
+				NumOfLine++;
 			if (canPrint)
 			{
 				appendText("Character = "+charCount+"\n");
@@ -133,6 +135,8 @@ namespace Peldador.TransApplet70.Utility70
 					}
 					j++;
 				}
+				if (k<NumOfLine)
+					lines[k]=new string(sChar,0,(i>0 && sChar[i-1]=='\r') ? i-1 : i);
 				sChar=null;
 				sbFile=null;
 			}
