@@ -21,18 +21,17 @@ namespace Peldador.TransApplet70.Utility70
 			bool b=Com_recLoad1(sFrom);
 			if (!b)
 				return false;
-			Com_recSave(sbFile,sTo);
-			return true;
+			return Com_recSave(sbFile,sTo);
 		}
 
 
 		public bool Com_recLoad1(string sFileName)
 		{
 			FileInfo f=new FileInfo(sFileName);
-			StreamReader fi=f.OpenText();
 			string sTmp;
 			try
 			{
+				StreamReader fi=f.OpenText();
 				sTmp=fi.ReadToEnd();
 				fi.Close();
 				f=null;
@@ -76,9 +75,9 @@ namespace Peldador.TransApplet70.Utility70
 
 		public bool Com_recSave(string sSave,string sFile)
 		{
-			StreamWriter pfos=new StreamWriter(sFile,false);
 			try
 			{
+				StreamWriter pfos=new StreamWriter(sFile,false);
 				pfos.Write(sSave);
 				pfos.Close();
 			}
