@@ -1,4 +1,4 @@
-// STAND-IN: the live camera behind the LiveVideo source (mode 7). The capture host the first commit
+// STAND-IN: the live camera behind the LiveVideo source (mode 7). The capture host the program
 // used (a Windows video-capture driver) is not on these machines, so this plain stand-in only lets the
 // window's live-video buttons run: it finds no camera and shows nothing.
 using System.Windows.Forms;

@@ -45,7 +45,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		//compare
 		
 		//difference and relative difference (200*d/sum) of each feature:
-		//type 0 plain, 1 a position in x (wraps at 72), 2 a position in y (wraps at 93),
+		//type 0 plain, 1 a position in x (also taken against its mirror, 72 - x), 2 a position in y (mirror 93 - y),
 		//3 a pair k, k+1 that may be swapped (as abmBioLayerBioTemplateTest.compareRecord)
 		private void getDifference(abmBioLayerBioTemplate c1, abmBioLayerBioTemplate c2, int M,
 			int[] dif, int[] dif1)
