@@ -601,7 +601,7 @@ namespace Peldador.TransApplet70.Batch70
 		}//end of openFile
 	
 
-		public bool setup(StreamReader input, string sFileName)
+		public bool setup(ref StreamReader input, string sFileName)
 		{
 			try{
 				FileInfo aFile = new FileInfo(sFileName);

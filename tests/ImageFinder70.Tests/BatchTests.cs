@@ -56,6 +56,12 @@ namespace ImageFinder70.Tests
             d.unsupervisedFilter.setBlurring(30);
             Assert.True(d.save(1), rtb.Text);
             Assert.Contains("executionCode 1002", File.ReadAllText(Path.Combine(dir, "abm70.txt")));
+            // the file helper opens the saved job into the caller's reader
+            StreamReader job = null;
+            var file = new Peldador.TransApplet70.Batch70.abmBioLayerBioFile(rtb);
+            Assert.True(file.setup(ref job, Path.Combine(dir, "abm70.txt")));
+            Assert.Contains("executionCode 1002", job.ReadToEnd());
+            Assert.True(file.cleanup(job));
 
             // another job in between: the library, the code and a setting change
             File.WriteAllText(a1, "");
